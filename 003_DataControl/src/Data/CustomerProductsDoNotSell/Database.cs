@@ -1,0 +1,19 @@
+using System.Linq.Expressions;
+
+using SQLite;
+
+using DataControl.Entities;
+
+namespace DataControl.Data.CustomerProductsDoNotSell
+{
+	public class Database : DataControl.Contracts.Database
+	{
+		/// <summary>
+		/// The table is created when the database is constructed.
+		/// </summary>
+		public Database (string path) : base (path)
+		{
+			CreateTable<Data>();
+		}
+	}
+}
