@@ -2,7 +2,6 @@ using System.Linq.Expressions;
 
 using SQLite;
 
-using DataControl.Entities;
 
 namespace DataControl.Data.CustomerProductsDoNotSell
 {

@@ -6,7 +6,6 @@ using System.Data;
 using System.Security.Cryptography;
 using DataControl.Contracts;
 
-using DataControl.Entities;
 
 namespace DataControl.Data.InvoiceCabinetProduct
 {

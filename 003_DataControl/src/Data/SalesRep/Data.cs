@@ -2,7 +2,6 @@ namespace DataControl.Data.SalesRep
 {
     using Contracts;
 
-	using Attribs;
 	using SQLite;
 	using System.Data;
 	

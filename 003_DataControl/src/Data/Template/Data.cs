@@ -2,7 +2,6 @@ namespace DataControl.Data.Template
 {
     using Contracts;
 
-	using Attribs;
 	using SQLite;
 	using System.ComponentModel;
 	using System.Data;

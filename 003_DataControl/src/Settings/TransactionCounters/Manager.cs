@@ -4,7 +4,6 @@ using SQLite;
 using System.Xml;
 using System.Data;
 
-using DataControl.Entities;
 
 namespace DataControl.Settings.TransactionCounters
 {

@@ -1,0 +1,59 @@
+using System;
+using System.Xml;
+using Xunit;
+using Customer = DataControl.Data.Customer;
+
+namespace Handheld.Tests
+{
+    [Collection("Handheld")]
+    public class DataControlTests
+    {
+        private static XmlNode Row(string guids, string changed, string name)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml("<SyncTblCustomers><GUIDs>" + guids + "</GUIDs><ChangeDateTime>" + changed + "</ChangeDateTime><Name>" + name + "</Name></SyncTblCustomers>");
+            return doc.DocumentElement;
+        }
+
+        [Fact]
+        public void ManagerSavesFindsAndListsARow()
+        {
+            string name = "RoundTrip " + Guid.NewGuid();
+            Customer.Manager.SaveData(new Customer.Data { Name = name, AccountNum = "A-1", CreditLimit = 12.5m });
+
+            var found = Customer.Manager.GetDatas("Name", name, "");
+            Assert.Single(found);
+            Assert.Equal("A-1", found[0].AccountNum);
+            Assert.StartsWith("TESTCO01_", found[0].GUIDs);
+
+            var ds = Customer.Manager.GetDS("Name", name, "");
+            Assert.Single(ds.Tables[0].Rows);
+            Assert.Equal("12.5", ds.Tables[0].Rows[0]["CreditLimit"]);
+        }
+
+        [Fact]
+        public void SyncImportKeepsANewerLocalRow()
+        {
+            string guids = Guid.NewGuid().ToString();
+            Customer.Manager.save(Row(guids, "3/1/2020 10:00:00 AM", "First"), true);
+
+            Customer.Manager.save(Row(guids, "3/1/2020 9:00:00 AM", "Older"), true);
+            Assert.Equal("First", Customer.Manager.GetDatas("GUIDs", guids, "")[0].Name);
+
+            Customer.Manager.save(Row(guids, "3/1/2020 10:00:00 AM", "Same"), true);
+            Assert.Equal("Same", Customer.Manager.GetDatas("GUIDs", guids, "")[0].Name);
+
+            Customer.Manager.save(Row(guids, "3/2/2020 10:00:00 AM", "Newer"), true);
+            var rows = Customer.Manager.GetDatas("GUIDs", guids, "");
+            Assert.Single(rows);
+            Assert.Equal("Newer", rows[0].Name);
+        }
+
+        [Fact]
+        public void SearchRejectsAFieldThatIsNotOneName()
+        {
+            Assert.Throws<ArgumentException>(() => Customer.Manager.GetDatas("Name = '' or 1", "x", ""));
+            Assert.Throws<ArgumentException>(() => Customer.Manager.GetDatas("Name", "x", "Name; drop table data"));
+        }
+    }
+}
