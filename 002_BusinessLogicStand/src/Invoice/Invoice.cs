@@ -634,7 +634,7 @@ namespace BusinessLogicStand.Invoice
                         if (dPrice != decimal.Parse("-1"))
                         {
                             inspCabInvProd.Price = dPrice;
-                            inspCabInvProd.ManualPrice = DataControl.Data.InvoiceCabinetProduct.Data.PricingType.ManualPrice;
+                            inspCabInvProd.ManualPrice = DataControl.Data.InvoiceCabinetProduct.Data.PricingType.ManualChange;
                         }
                         else
                         {
@@ -836,7 +836,7 @@ namespace BusinessLogicStand.Invoice
                             bool blnSetPrice = false;
                             // Manual and template-default prices are left untouched; only the
                             // first matching row per cabinet is repriced.
-                            if (cabProds[0].ManualPrice == DataControl.Data.InvoiceCabinetProduct.Data.PricingType.Default)
+                            if (cabProds[0].ManualPrice == DataControl.Data.InvoiceCabinetProduct.Data.PricingType.Defaults)
                             {
                                 blnSetPrice = true;
                             }
@@ -857,7 +857,7 @@ namespace BusinessLogicStand.Invoice
                                 if (prodPrice != -9999999)
                                 {
                                     cabProds[0].Price = prodPrice;
-                                    cabProds[0].ManualPrice = DataControl.Data.InvoiceCabinetProduct.Data.PricingType.Default;
+                                    cabProds[0].ManualPrice = DataControl.Data.InvoiceCabinetProduct.Data.PricingType.Defaults;
                                     DataControl.Data.InvoiceCabinetProduct.Manager.SaveData(cabProds[0]);
                                 }
                             }

@@ -40,7 +40,10 @@ namespace DataControl.Data.InvoiceCabinetProduct
 			VolumeDiscount = 2,
 			SpecificCustomerPrice = 3,
 			WarrantyPrice = 4,
-			NotSetYet = 5
+			NotSetYet = 5,
+			TemplateDefault = 6,
+			ColorCombo = 7,
+			DefaultApplyColorCombo = 8
 		}
 
 		/// <summary>

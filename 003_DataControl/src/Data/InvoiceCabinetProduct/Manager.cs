@@ -175,7 +175,7 @@ namespace DataControl.Data.InvoiceCabinetProduct
 			{}
 			try 
 			{
-				// Maps the integer back to a PricingType. A value outside the enum, such as 7,
+				// Maps the integer back to a PricingType. A value outside the enum, such as 9,
 				// matches no branch and leaves ManualPrice as it was.
 				int intValue = int.Parse(xmlNodeRow["ManualPrice"].InnerText.ToString());
 				if (intValue == Data.PricingType.Defaults.GetHashCode())
@@ -192,13 +192,19 @@ namespace DataControl.Data.InvoiceCabinetProduct
 					dataret.ManualPrice = Data.PricingType.VolumeDiscount;
 				else if (intValue == Data.PricingType.WarrantyPrice.GetHashCode())
 					dataret.ManualPrice = Data.PricingType.WarrantyPrice;
+				else if (intValue == Data.PricingType.TemplateDefault.GetHashCode())
+					dataret.ManualPrice = Data.PricingType.TemplateDefault;
+				else if (intValue == Data.PricingType.ColorCombo.GetHashCode())
+					dataret.ManualPrice = Data.PricingType.ColorCombo;
+				else if (intValue == Data.PricingType.DefaultApplyColorCombo.GetHashCode())
+					dataret.ManualPrice = Data.PricingType.DefaultApplyColorCombo;
 			}
 			catch 
 			{}
 
 			try
 			{
-				dataret.tblProductGUIDs = xmlNodeRow["tblProductGUIDs"].InnerText.ToString();
+				dataret.Taxable = xmlNodeRow["Taxable"].InnerText.ToString();
 			}
 			catch
 			{}

@@ -1,0 +1,98 @@
+using System;
+using System.Data;
+using System.Xml;
+using Xunit;
+using ICP = DataControl.Data.InvoiceCabinetProduct;
+
+namespace Handheld.Tests
+{
+    /// <summary>
+    /// Rows pulled from the server go in through save(XmlNode, true) and are pushed back out
+    /// through GetDSBetween.
+    /// </summary>
+    [Collection("Handheld")]
+    public class SyncImportTests
+    {
+        private static readonly DateTime From = new DateTime(2020, 1, 1), To = new DateTime(2020, 12, 31);
+
+        private static XmlNode Row(string xml)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(xml);
+            return doc.DocumentElement;
+        }
+
+        private static XmlNode BaseRow(string guids)
+        {
+            return Row("<Row><GUIDs>" + guids + "</GUIDs><CreateDateTime>5/1/2020 8:00:00 AM</CreateDateTime><ChangeDateTime>5/2/2020 8:00:00 AM</ChangeDateTime><CreateUser>office</CreateUser><Inactive>1</Inactive></Row>");
+        }
+
+        private static DataRow Find(DataSet ds, string guids)
+        {
+            DataRow[] rows = ds.Tables[0].Select("GUIDs = '" + guids + "'");
+            Assert.Single(rows);
+            return rows[0];
+        }
+
+        [Fact]
+        public void CustomerContactsArePulledAndPushed()
+        {
+            string guids = Guid.NewGuid().ToString();
+            DataControl.Data.CustomerContacts.Manager.save(BaseRow(guids), true);
+            DataRow row = Find(DataControl.Data.CustomerContacts.Manager.GetDSBetween(From, To), guids);
+            Assert.Equal("office", row["CreateUser"]);
+            Assert.Equal("1", row["Inactive"]);
+        }
+
+        [Fact]
+        public void CustomerShipToIsPulledAndPushed()
+        {
+            string guids = Guid.NewGuid().ToString();
+            DataControl.Data.CustomerShipTo.Manager.save(BaseRow(guids), true);
+            Assert.Equal("office", Find(DataControl.Data.CustomerShipTo.Manager.GetDSBetween(From, To), guids)["CreateUser"]);
+        }
+
+        [Fact]
+        public void CustomerBillToIsPulledAndPushed()
+        {
+            string guids = Guid.NewGuid().ToString();
+            DataControl.Data.CustomerBillTo.Manager.save(BaseRow(guids), true);
+            Assert.Equal("office", Find(DataControl.Data.CustomerBillTo.Manager.GetDSBetween(From, To), guids)["CreateUser"]);
+            var found = DataControl.Data.CustomerBillTo.Manager.GetDatas("GUIDs", guids, "");
+            DataControl.Data.CustomerBillTo.Manager.DeleteData(found[0]);
+            Assert.Empty(DataControl.Data.CustomerBillTo.Manager.GetDatas("GUIDs", guids, ""));
+        }
+
+        [Fact]
+        public void ProductImportKeepsThePricingFields()
+        {
+            string guids = Guid.NewGuid().ToString();
+            DataControl.Data.Product.Manager.save(Row("<SyncTblProducts><GUIDs>" + guids + "</GUIDs><ChangeDateTime>5/2/2020 8:00:00 AM</ChangeDateTime><Code>P-9</Code><Price>12.75</Price><Labor>1</Labor><CheckOnly>1</CheckOnly><CheckSpecifications>Temp 40F</CheckSpecifications></SyncTblProducts>"), true);
+            var product = DataControl.Data.Product.Manager.GetDatas("GUIDs", guids, "")[0];
+            Assert.Equal(12.75m, product.Price);
+            Assert.Equal(1, product.Labor);
+            Assert.Equal(1, product.CheckOnly);
+            Assert.Equal("Temp 40F", product.CheckSpecifications);
+        }
+
+        [Fact]
+        public void CabinetProductKeepsPricingTypeAndTaxableThroughExportAndImport()
+        {
+            var item = new ICP.Data { tblInvoiceCabinetGUIDs = "cab", tblProductGUIDs = "prod", Quantity = 2, Price = 3, Taxable = "Y", ManualPrice = ICP.Data.PricingType.TemplateDefault };
+            ICP.Manager.SaveData(item);
+            DataSet ds = ICP.Manager.GetDSBetween(DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1));
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(ds.GetXml());
+            XmlNode exported = doc.SelectSingleNode("//Table1[GUIDs='" + item.GUIDs + "']");
+
+            ICP.Manager.DeleteData(item);
+            ICP.Manager.save(exported, true);
+
+            var back = ICP.Manager.GetDatas("GUIDs", item.GUIDs, "");
+            Assert.Single(back);
+            Assert.Equal(ICP.Data.PricingType.TemplateDefault, back[0].ManualPrice);
+            Assert.Equal("Y", back[0].Taxable);
+            Assert.Equal("prod", back[0].tblProductGUIDs);
+        }
+    }
+}
