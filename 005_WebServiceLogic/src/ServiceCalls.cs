@@ -130,7 +130,7 @@ namespace WebServiceLogic
                         "<Version>" + Version + "</Version>" + "<Company></Company>" +
                         "</SyncFiles>";
 
-            Synchronize ws = new Synchronize();
+            SynchronizeWS.Synchronize ws = new SynchronizeWS.Synchronize();
 
             if (!c_strURL.ToUpper().StartsWith("HTTP://"))
                 c_strURL = "http://" + c_strURL;
@@ -160,7 +160,7 @@ namespace WebServiceLogic
                 "<CompanyCode>" + c_Setting.CompanyGUID + "</CompanyCode>" +
                 "<LocationCode>" + c_Setting.LocationCode + "</LocationCode>"
                 + p_strXML + @"<Company></Company></NewDataSet>";
-            Synchronize ws = new Synchronize();
+            SynchronizeWS.Synchronize ws = new SynchronizeWS.Synchronize();
 
             if (!c_strURL.ToUpper().StartsWith("HTTP://"))
                 c_strURL = "http://" + c_strURL;
@@ -193,7 +193,7 @@ namespace WebServiceLogic
                         "<Company></Company>" +
                         "</SyncFiles>";
 
-                Synchronize ws = new Synchronize();
+                SynchronizeWS.Synchronize ws = new SynchronizeWS.Synchronize();
 
                 if (!c_strURL.ToUpper().StartsWith("HTTP://"))
                     c_strURL = "http://" + c_strURL;
@@ -249,7 +249,7 @@ namespace WebServiceLogic
                         "<Version>" + Version + "</Version>" + "<Company></Company>" +
                         "</SyncFiles>";
 
-                Synchronize ws = new Synchronize();
+                SynchronizeWS.Synchronize ws = new SynchronizeWS.Synchronize();
 
                 ws.Url = c_strURL + ":" + c_lngSyncWSPort + "/" + c_strSyncWSName;
                 ws.Timeout = 20000;
@@ -286,7 +286,7 @@ namespace WebServiceLogic
                         "<Version>" + Version + "</Version>" + "<Company></Company>" +
                         "</SyncFiles>";
 
-                Synchronize ws = new Synchronize();
+                SynchronizeWS.Synchronize ws = new SynchronizeWS.Synchronize();
 
                 ws.Url = c_strURL + ":" + c_lngSyncWSPort + "/" + c_strSyncWSName;
                 ws.Timeout = 20000;
