@@ -14,7 +14,7 @@ namespace BusinessLogicStand
 	public class BusinessLogic
 	{
 
-        protected DataSet getDS(string p_strXML)
+        public DataSet getDS(string p_strXML)
         {
             try
             {

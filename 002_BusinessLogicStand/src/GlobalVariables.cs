@@ -61,7 +61,7 @@ namespace BusinessLogicStand
                 }
                 // The stored time is kept unshifted; only the value returned is moved by the
                 // time-zone offset.
-                return c_dtLastSync.AddHours(GlobalFunctions.TimeZoneDifference);
+                return c_dtLastSync.AddHours(DataControl.GlobalFunctions.TimeZoneDifference);
             }
             set
             {
@@ -85,7 +85,7 @@ namespace BusinessLogicStand
 
                 try
                 {
-                    intInvoice = GlobalFunctions.getNextInt("Invoice");
+                    intInvoice = DataControl.GlobalFunctions.getNextInt("Invoice");
                 }
                 catch (Exception exc)
                 {
@@ -130,7 +130,7 @@ namespace BusinessLogicStand
                     {
                         // The stored next value is set one past the number handed out, so the same
                         // number is not reused.
-                        GlobalFunctions.setNextInt("Invoice", inv1 + 1);
+                        DataControl.GlobalFunctions.setNextInt("Invoice", inv1 + 1);
                         intInvoice = inv1;
                         return intInvoice;
                     }
@@ -163,7 +163,7 @@ namespace BusinessLogicStand
                     }
                     try
                     {
-                        GlobalFunctions.setNextInt("Invoice", inv1 + 1);
+                        DataControl.GlobalFunctions.setNextInt("Invoice", inv1 + 1);
                     }
                     catch (Exception exc)
                     {

@@ -17,7 +17,7 @@ namespace TrakkerAndroid
     /// Main menu screen. If no stored settings row has a user name, the settings screen is opened
     /// straight away.
     /// </summary>
-    [Activity(Label = "TrakkerAndroid", MainLauncher = false, Theme="@style/Theme.StandardWhite")]
+    [Activity(Label = "TrakkerAndroid", MainLauncher = true, Theme="@style/Theme.StandardWhite")]
     public class MainActivity : Activity
     {
         protected override void OnCreate(Bundle bundle)
