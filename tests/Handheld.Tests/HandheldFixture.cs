@@ -24,6 +24,10 @@ namespace Handheld.Tests
                     LocationCode = "01",
                 });
             }
+            // Loads the settings that are read once per process now, before a test changes the
+            // Config row.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(DataControl.GlobalFunctions).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(WebServiceLogic.ServiceCalls).TypeHandle);
         }
     }
 
