@@ -24,6 +24,7 @@ namespace BusinessLogicStand.Function
                 if (productLocations.Count < 1)
                 {
                     productLocation = new DataControl.Data.ProductLocation.Data();
+                    productLocation.tblProductGUIDs = strProductGUIDs;
                 }
                 else
                 {

@@ -26,8 +26,8 @@ namespace BusinessLogicStand.Invoice
 
          public static void ClearAllData()
         {
-            // Clears the maps and totals. The sell-only and do-not-sell counts are not reset here,
-            // so they stay cached from the previous customer.
+            // Clears the maps and totals. The sell-only and do-not-sell counts are reset where the
+            // customer is set (loadInvoiceData, CustomerGUIDs).
             c_hshProducts.Clear();
             c_hshProductCabinet.Clear();
             c_inv = null;
@@ -37,6 +37,7 @@ namespace BusinessLogicStand.Invoice
             c_strProductFindResultGUIDs = "";
             c_decSubTotal = 0;
             c_decGrandTotal = 0;
+            c_decTotalQtyOfItemsSold = 0;
             c_strCustomerGUIDs = "";
             c_strInvoiceGUIDs = "";
 
@@ -51,6 +52,8 @@ namespace BusinessLogicStand.Invoice
         {
                 c_strInvoiceGUIDs = p_strInvoiceGUIDs;
                 c_strCustomerGUIDs = p_strCustomerGUIDs;
+                c_intSellOnlyCount = -1;
+                c_intDoNotSellCount = -1;
 
                 if (p_strInvoiceGUIDs == null || p_strInvoiceGUIDs == "")
                 {
@@ -103,6 +106,8 @@ namespace BusinessLogicStand.Invoice
                 if (c_strCustomerGUIDs != value)
                 {
                     c_strCustomerGUIDs = value;
+                    c_intSellOnlyCount = -1;
+                    c_intDoNotSellCount = -1;
                     IList<DataControl.Data.Customer.Data> cust = DataControl.Data.Customer.Manager.GetDatas("GUIDs", c_strCustomerGUIDs, "");
                     if (cust.Count > 0)
                     {

@@ -1,0 +1,56 @@
+using System;
+using System.Data;
+using System.Linq;
+using Xunit;
+using static Handheld.Tests.LocalRows;
+using BL = BusinessLogicCustom.BusinessLogic;
+using Cust = DataControl.Data.Customer;
+using Form = DataControl.Settings.Form;
+using FormGrid = DataControl.Settings.FormGrid;
+using FormGridSettings = DataControl.Settings.FormGridSettings;
+
+namespace Handheld.Tests
+{
+    [Collection("Handheld")]
+    public class BusinessLogicTests
+    {
+        private static string[] Column(DataSet ds, string column) =>
+            ds.Tables[0].Rows.Cast<DataRow>().Select(r => (string)r[column]).ToArray();
+
+        [Fact]
+        public void AssignHHCodeJoinsDayOfYearYearHourAndMinute()
+        {
+            Func<DateTime, string> code = t => t.DayOfYear.ToString() + t.Year + t.Hour + t.Minute;
+            DateTime before = DateTime.Now;
+            string hh = BL.AssignHHCode();
+            Assert.Contains(hh, new[] { code(before), code(DateTime.Now) });
+        }
+
+        [Fact]
+        public void RetrieveDatabaseDSReadsCustomersByEitherName()
+        {
+            string account = NewId();
+            Cust.Manager.SaveData(new Cust.Data { Name = "Beta", AccountNum = account });
+            Cust.Manager.SaveData(new Cust.Data { Name = "Alpha", AccountNum = account });
+
+            Assert.Equal(new[] { "Alpha", "Beta" }, Column(BL.retrieveDatabaseDS("Customers", "AccountNum", account, "id"), "Name"));
+            Assert.Equal(new[] { "Beta", "Alpha" }, Column(BL.retrieveDatabaseDS("SingleCustomer", "AccountNum", account, "id"), "Name"));
+            Assert.Equal(2, BL.retrieveDatabaseDS("singlecustomer", "AccountNum", account).Tables[0].Rows.Count);
+        }
+
+        [Fact]
+        public void RetrieveDatabaseDSReadsTheFormTablesAndKnowsNoOtherName()
+        {
+            string form = NewId();
+            Form.Manager.SaveData(new Form.Data { Form = form, tableName = "Customers" });
+            FormGrid.Manager.SaveData(new FormGrid.Data { Form = form, Grid = "G1", tableName = "Customers" });
+            FormGridSettings.Manager.SaveData(new FormGridSettings.Data { Form = form, Grid = "G1", FieldName = "Name" });
+
+            Assert.Equal(new[] { "Customers" }, Column(BL.retrieveDatabaseDS("Form", "Form", form), "tableName"));
+            Assert.Equal(new[] { "G1" }, Column(BL.retrieveDatabaseDS("FormGrid", "Form", form), "Grid"));
+            Assert.Equal(new[] { "Name" }, Column(BL.retrieveDatabaseDS("FormGridSettings", "Form", form), "FieldName"));
+            Assert.Contains(form, Column(BL.retrieveDatabaseDS("FORM"), "Form"));
+            Assert.Null(BL.retrieveDatabaseDS("Invoices", "Form", form));
+        }
+    }
+}
