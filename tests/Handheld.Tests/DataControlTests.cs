@@ -24,7 +24,7 @@ namespace Handheld.Tests
             var found = Customer.Manager.GetDatas("Name", name, "");
             Assert.Single(found);
             Assert.Equal("A-1", found[0].AccountNum);
-            Assert.StartsWith("TESTCO01_", found[0].GUIDs);
+            Assert.StartsWith("COMP101_", found[0].GUIDs);
 
             var ds = Customer.Manager.GetDS("Name", name, "");
             Assert.Single(ds.Tables[0].Rows);

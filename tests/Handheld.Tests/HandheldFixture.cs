@@ -1,16 +1,26 @@
-using System.Linq;
+using System;
+using System.IO;
 using Xunit;
 
 namespace Handheld.Tests
 {
     /// <summary>
-    /// Writes the Config row before any static constructor reads it; every test class joins this
+    /// Starts the back-office server replacement on the test ports and writes the Config row that
+    /// points at it before any static constructor reads the settings; every test class joins this
     /// one collection, so the business logic's static state is never used by two tests at once.
     /// </summary>
-    public class HandheldFixture
+    public class HandheldFixture : IDisposable
     {
+        public const int SyncPort = 32423, BLPort = 32425;
+
+        public BackOfficeServer.Server Server { get; }
+
         public HandheldFixture()
         {
+            string dir = Path.GetDirectoryName(typeof(HandheldFixture).Assembly.Location);
+            Server = new BackOfficeServer.Server(Path.Combine(dir, "data"), SyncPort, BLPort);
+            Server.Start();
+
             if (DataControl.Settings.Config.Manager.GetDatas().Count == 0)
             {
                 DataControl.Settings.Config.Manager.SaveData(new DataControl.Settings.Config.Data
@@ -18,16 +28,29 @@ namespace Handheld.Tests
                     // A row with its own GUIDs is stored without asking GlobalFunctions for a key,
                     // which would load the settings before this row exists.
                     GUIDs = "CONFIG-1",
-                    UserName = "tester",
-                    LocationName = "TestLocation",
-                    CompanyGUID = "TESTCO",
+                    UserName = "alex",
+                    Password = "trakker",
+                    LocationName = "Truck1",
+                    CompanyGUID = "COMP1",
+                    CompanyCode = "DEMO",
                     LocationCode = "01",
+                    URLMain = "http://127.0.0.1",
+                    URLSecondary = "http://127.0.0.1",
+                    BLWSName = "BusinessLogicWS.asmx",
+                    BLWSPort = BLPort,
+                    SyncWSName = "Synchronize.asmx",
+                    SyncWSPort = SyncPort,
                 });
             }
             // Loads the settings that are read once per process now, before a test changes the
             // Config row.
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(DataControl.GlobalFunctions).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(WebServiceLogic.ServiceCalls).TypeHandle);
+        }
+
+        public void Dispose()
+        {
+            Server.Stop();
         }
     }
 

@@ -4,7 +4,7 @@ namespace Handheld.Tests
 {
     /// <summary>
     /// Saves rows through the real DataControl managers for the business-logic tests. Rows saved
-    /// without GUIDs get the store's own key (TESTCO01_...), as the program's rows do.
+    /// without GUIDs get the store's own key (COMP101_...), as the program's rows do.
     /// </summary>
     internal static class LocalRows
     {
