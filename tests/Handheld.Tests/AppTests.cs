@@ -79,5 +79,61 @@ namespace Handheld.Tests
             row = Config.Manager.GetDatas().Single();
             Assert.Equal("JobTrakker/BusinessLogicWS.asmx", row.BLWSName);
         }
+    
+        private static void PickDates(string button)
+        {
+            Host.Launch(typeof(TrakkerAndroid.ReportQueryActivity));
+            Host.SetDate("reportquery_datStart", new DateTime(2020, 1, 10));
+            Host.SetDate("reportquery_datEnd", new DateTime(2020, 1, 12));
+            Host.Click(button);
+        }
+
+        [Fact]
+        public void SalesRepTotalsListOneLinePerRepUnderTheTotal()
+        {
+            PickDates("reporQuery_ReportQuery_btnReport");
+
+            Assert.IsType<TrakkerAndroid.ReportSalesRepTotalsBetweenActivity>(Host.Top);
+            var screen = Host.Screen();
+            Assert.Contains("Total Sales 1/10/2020 - 1/12/2020 $400.50", screen);
+            Assert.Contains(screen, l => l.Contains("Alice Moreno") && l.Contains("$200.50"));
+            Assert.Contains(screen, l => l.Contains("Bob Tanner") && l.Contains("$200.00"));
+        }
+
+        [Fact]
+        public void SalesRepTotalsChartOneBarPerRepUnderTheTotal()
+        {
+            PickDates("reporQuery_ReportQuery_btnChart");
+
+            Assert.IsType<TrakkerAndroid.ReportChartActivity>(Host.Top);
+            var screen = Host.Screen();
+            Assert.Contains("Total Sales 1/10/2020 - 1/12/2020 $400.50", screen);
+            Assert.Contains(screen, l => l.StartsWith("Alice Moreno") && l.Contains("#") && l.EndsWith(" 200"));
+            Assert.Contains(screen, l => l.StartsWith("Bob Tanner") && l.EndsWith(" 200"));
+        }
+
+        [Fact]
+        public void MainMenuSyncsAndOpensTheCustomersGridAndDetail()
+        {
+            Host.Launch(Host.Launchers(typeof(TrakkerAndroid.Resource).Assembly).Single(t => t.Name == "MainActivity"));
+            Assert.IsType<TrakkerAndroid.MainActivity>(Host.Top);
+            Host.Click("main_btnSyncNow");
+
+            Host.Click("main_btnCustomers");
+            Assert.Equal("h_Customers", Host.Top.Title);
+            Assert.Contains(Host.Screen(), l => l.StartsWith("[Bayside Bakery]") && l.Contains("B200") && l.Contains("Tom Reed"));
+
+            Host.Click("Bayside Bakery");
+            Assert.Equal("h_CustomerDetail", Host.Top.Title);
+            Assert.Contains("Bayside Bakery", Host.Screen());
+
+            Host.Back();
+            Host.Back();
+            Host.Click("main_btnReports");
+            Assert.IsType<TrakkerAndroid.ReportsActivity>(Host.Top);
+            Host.Back();
+            Host.Click("main_btnMaintenance");
+            Assert.IsType<TrakkerAndroid.CommSettingsActivity>(Host.Top);
+        }
     }
 }
