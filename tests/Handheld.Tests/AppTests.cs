@@ -23,10 +23,7 @@ namespace Handheld.Tests
         public void Dispose()
         {
             Host.Reset();
-            foreach (var row in Config.Manager.GetDatas())
-            {
-                Config.Manager.DeleteData(row);
-            }
+            ClearConfig();
             c_saved.id = 0;
             Config.Manager.SaveData(c_saved);
         }
