@@ -17,7 +17,7 @@ namespace InvoiceExample
             if (Config.Manager.GetDatas().Count == 0)
             {
                 // What the settings screen stores: the server, its ports and the user.
-                Config.Manager.SaveData(new Config.Data { URLMain = url, URLSecondary = url, UserName = "alex", Password = "trakker",
+                Config.Manager.SaveData(new Config.Data { URLMain = url, URLSecondary = url, UserName = "alex", Password = "secret",
                     BLWSName = "BusinessLogicWS.asmx", BLWSPort = 32325, SyncWSName = "Synchronize.asmx", SyncWSPort = 32323 });
             }
             if (!BusinessLogicStand.BusinessLogic.ValidateAndLoadCommSettings(BusinessLogicStand.BusinessLogic.AssignHHCode(), "Truck1", url, 32325))

@@ -40,8 +40,8 @@ namespace BackOfficeServer
             { "TimeClock", "SyncTblTimeClocks" },
         };
 
-        // The wsdl parameter names. Arguments are read by these names when the request uses them, and
-        // by position otherwise (a null string argument is left out of the request).
+        // The wsdl parameter names, by which arguments are read (a null string argument is left out
+        // of the request).
         static readonly Dictionary<string, string[]> Params = new Dictionary<string, string[]> {
             { "getXML", new[] { "strXML" } }, { "sendXML", new[] { "strXML" } }, { "PostEODTime", new[] { "strXML" } },
             { "PostLastGetTime", new[] { "strXML" } }, { "PostLastSendTime", new[] { "strXML" } }, { "getDS", new[] { "strXML" } },
@@ -189,8 +189,7 @@ namespace BackOfficeServer
                 throw new Exception("No operation " + name + " on this service");
             List<XmlElement> args = Elements(op).ToList();
             string[] names = Params[name];
-            bool byName = args.Any(a => names.Contains(a.LocalName, StringComparer.OrdinalIgnoreCase));
-            Func<int, XmlElement> arg = i => byName ? args.FirstOrDefault(a => a.LocalName.Equals(names[i], IC)) : i < args.Count ? args[i] : null;
+            Func<int, XmlElement> arg = i => args.FirstOrDefault(a => a.LocalName.Equals(names[i], IC));
             Func<int, string> str = i => arg(i) == null ? null : arg(i).InnerText;
 
             w.WriteStartElement(name + "Response", NS);

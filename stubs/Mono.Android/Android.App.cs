@@ -36,7 +36,6 @@ namespace Android.App
 
         public Intent Intent { get; set; }
         public string Title { get; set; }
-        public bool IsFinishing { get; private set; }
         public LayoutInflater LayoutInflater => new LayoutInflater(this);
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
@@ -57,7 +56,6 @@ namespace Android.App
 
         public virtual void Finish()
         {
-            IsFinishing = true;
             Host.Remove(this);
         }
 
@@ -80,7 +78,6 @@ namespace Android.App
     {
         static readonly List<Activity> stack = new List<Activity>();
 
-        public static IReadOnlyList<Activity> Stack => stack.ToArray();
         public static Activity Top => stack.LastOrDefault();
 
         /// <summary>The activities an app shows on the launcher (MainLauncher = true).</summary>

@@ -37,14 +37,6 @@ namespace Android.Runtime
         }
     }
 
-    /// <summary>A managed value wrapped as a Java object (what BaseAdapter&lt;T&gt;.GetItem returns).</summary>
-    public class JavaObject : Java.Lang.Object
-    {
-        public JavaObject(object instance) { Instance = instance; }
-
-        public object Instance { get; }
-    }
-
     /// <summary>The app's generated Resource class, read by reflection: kind is "Layout" or "Id".</summary>
     internal static class AppResources
     {

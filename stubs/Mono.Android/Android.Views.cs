@@ -64,10 +64,7 @@ namespace Android.Views
         {
             public const int FillParent = -1;
 
-            public LayoutParams(int width, int height) { Width = width; Height = height; }
-
-            public int Width { get; set; }
-            public int Height { get; set; }
+            public LayoutParams(int width, int height) { }
         }
     }
 

@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Android.Content;
-using Android.Runtime;
 using Android.Views;
 
 namespace Android.Widget
@@ -72,12 +71,7 @@ namespace Android.Widget
         public override IEnumerable<string> Describe() { yield return "[" + Text + "]"; }
     }
 
-    public class ImageView : View
-    {
-        public ImageView(Context context) : base(context) { }
-    }
-
-    public class ImageButton : ImageView
+    public class ImageButton : View
     {
         public ImageButton(Context context) : base(context) { }
 
@@ -119,7 +113,6 @@ namespace Android.Widget
     public interface IListAdapter
     {
         int Count { get; }
-        Java.Lang.Object GetItem(int position);
         long GetItemId(int position);
         View GetView(int position, View convertView, ViewGroup parent);
     }
@@ -127,7 +120,6 @@ namespace Android.Widget
     public abstract class BaseAdapter : Java.Lang.Object, IListAdapter
     {
         public abstract int Count { get; }
-        public abstract Java.Lang.Object GetItem(int position);
         public abstract long GetItemId(int position);
         public abstract View GetView(int position, View convertView, ViewGroup parent);
     }
@@ -135,11 +127,5 @@ namespace Android.Widget
     public abstract class BaseAdapter<T> : BaseAdapter
     {
         public abstract T this[int position] { get; }
-
-        public override Java.Lang.Object GetItem(int position)
-        {
-            object item = this[position];
-            return item as Java.Lang.Object ?? (item == null ? null : new JavaObject(item));
-        }
     }
 }

@@ -42,7 +42,9 @@ namespace Handheld.Tests
             ClearConfig();
             Host.Launch(Host.Launchers(typeof(TrakkerAndroid.Resource).Assembly).Single(t => t.Name == "SplashActivity"));
 
-            Assert.Equal(new[] { "ReportsActivity", "CommSettingsActivity" }, Host.Stack.Select(a => a.GetType().Name));
+            Assert.IsType<TrakkerAndroid.CommSettingsActivity>(Host.Top);
+            Host.Back();
+            Assert.IsType<TrakkerAndroid.ReportsActivity>(Host.Top);
         }
 
         [Fact]

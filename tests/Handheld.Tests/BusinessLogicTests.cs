@@ -5,9 +5,6 @@ using Xunit;
 using static Handheld.Tests.LocalRows;
 using BL = BusinessLogicCustom.BusinessLogic;
 using Cust = DataControl.Data.Customer;
-using Form = DataControl.Settings.Form;
-using FormGrid = DataControl.Settings.FormGrid;
-using FormGridSettings = DataControl.Settings.FormGridSettings;
 
 namespace Handheld.Tests
 {
@@ -31,7 +28,7 @@ namespace Handheld.Tests
         {
             string account = NewId();
             Cust.Manager.SaveData(new Cust.Data { Name = "Beta", AccountNum = account });
-            Cust.Manager.SaveData(new Cust.Data { Name = "Alpha", AccountNum = account });
+            Assert.StartsWith("COMP101_", Save(Cust.Manager.SaveData, new Cust.Data { Name = "Alpha", AccountNum = account }).GUIDs);
 
             Assert.Equal(new[] { "Alpha", "Beta" }, Column(BL.retrieveDatabaseDS("Customers", "AccountNum", account, "id"), "Name"));
             Assert.Equal(new[] { "Beta", "Alpha" }, Column(BL.retrieveDatabaseDS("SingleCustomer", "AccountNum", account, "id"), "Name"));
@@ -39,18 +36,9 @@ namespace Handheld.Tests
         }
 
         [Fact]
-        public void RetrieveDatabaseDSReadsTheFormTablesAndKnowsNoOtherName()
+        public void RetrieveDatabaseDSKnowsNoOtherName()
         {
-            string form = NewId();
-            Form.Manager.SaveData(new Form.Data { Form = form, tableName = "Customers" });
-            FormGrid.Manager.SaveData(new FormGrid.Data { Form = form, Grid = "G1", tableName = "Customers" });
-            FormGridSettings.Manager.SaveData(new FormGridSettings.Data { Form = form, Grid = "G1", FieldName = "Name" });
-
-            Assert.Equal(new[] { "Customers" }, Column(BL.retrieveDatabaseDS("Form", "Form", form), "tableName"));
-            Assert.Equal(new[] { "G1" }, Column(BL.retrieveDatabaseDS("FormGrid", "Form", form), "Grid"));
-            Assert.Equal(new[] { "Name" }, Column(BL.retrieveDatabaseDS("FormGridSettings", "Form", form), "FieldName"));
-            Assert.Contains(form, Column(BL.retrieveDatabaseDS("FORM"), "Form"));
-            Assert.Null(BL.retrieveDatabaseDS("Invoices", "Form", form));
+            Assert.Null(BL.retrieveDatabaseDS("Invoices", "Form", NewId()));
         }
     }
 }

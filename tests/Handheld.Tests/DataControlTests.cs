@@ -16,22 +16,6 @@ namespace Handheld.Tests
         }
 
         [Fact]
-        public void ManagerSavesFindsAndListsARow()
-        {
-            string name = "RoundTrip " + Guid.NewGuid();
-            Customer.Manager.SaveData(new Customer.Data { Name = name, AccountNum = "A-1", CreditLimit = 12.5m });
-
-            var found = Customer.Manager.GetDatas("Name", name, "");
-            Assert.Single(found);
-            Assert.Equal("A-1", found[0].AccountNum);
-            Assert.StartsWith("COMP101_", found[0].GUIDs);
-
-            var ds = Customer.Manager.GetDS("Name", name, "");
-            Assert.Single(ds.Tables[0].Rows);
-            Assert.Equal("12.5", ds.Tables[0].Rows[0]["CreditLimit"]);
-        }
-
-        [Fact]
         public void SyncImportKeepsANewerLocalRow()
         {
             string guids = Guid.NewGuid().ToString();

@@ -29,7 +29,7 @@ namespace Handheld.Tests
                     // which would load the settings before this row exists.
                     GUIDs = "CONFIG-1",
                     UserName = "alex",
-                    Password = "trakker",
+                    Password = "secret",
                     LocationName = "Truck1",
                     CompanyGUID = "COMP1",
                     CompanyCode = "DEMO",

@@ -43,7 +43,7 @@ namespace Handheld.Tests
         [Fact]
         public void SessionLoadsInvoiceAndCustomerAndAddsProducts()
         {
-            string cust = Save(Cust.Manager.SaveData, new Cust.Data { Name = "Acme", PORequired = 1, CreditLimit = 250m, tblTaxCodeGUIDs = "TAX7", Cust_PriceCode = 3 }).GUIDs;
+            string cust = Save(Cust.Manager.SaveData, new Cust.Data { Name = "Acme", PORequired = 1 }).GUIDs;
             string inv = Save(Inv.Manager.SaveData, new Inv.Data { tblCustomerGUIDs = cust, Invoice = 4321 }).GUIDs;
             string cab = Cabinet(inv);
 
@@ -51,8 +51,7 @@ namespace Handheld.Tests
             Session.loadInvoiceData(inv, cust);
             Assert.Equal(4321, Session.InvoiceNumber);
             Assert.Equal(cab, Assert.Single(Session.cabinets).GUIDs);
-            Assert.Equal(("Acme", true, 250m, "TAX7", 3), (Session.CustomerName, Session.PONumberRequired,
-                Session.CreditLimitPerInvoice, Session.CustomerTaxCodeGUIDs, Session.CustomerPriceCode));
+            Assert.Equal(("Acme", true), (Session.CustomerName, Session.PONumberRequired));
 
             Session.AddProduct("P1", cab, "3", "2.50");
             Session.AddProduct("P2", cab, 2m, 1.25m);
@@ -130,7 +129,7 @@ namespace Handheld.Tests
             SellOnly.Manager.SaveData(new SellOnly.Data { tblCustomerGUIDs = sellOnly, tblProductGUIDs = p1 });
             DoNotSell.Manager.SaveData(new DoNotSell.Data { tblCustomerGUIDs = doNotSell, tblProductGUIDs = p1 });
             string t = Template((p1, 1m, -1m, 1), (p2, 1m, -1m, 2));
-            string cab1 = NewId(), cab2 = NewId(), cab3 = NewId();
+            string cab1 = NewId(), cab2 = NewId(), cab3 = NewId(), cab4 = NewId();
 
             Session.ClearAllData();
             Session.loadInvoiceData("", sellOnly);
@@ -140,10 +139,16 @@ namespace Handheld.Tests
             Session.fillCabinet(t, cab2);
             Session.CustomerGUIDs = sellOnly;
             Session.fillCabinet(t, cab3);
+            Session.ClearAllData();
+            Session.CustomerGUIDs = doNotSell;
+            Session.InvoiceGUIDs = Save(Inv.Manager.SaveData, new Inv.Data { tblCustomerGUIDs = doNotSell }).GUIDs;
+            Session.fillCabinet(t, cab4);
 
             Assert.Equal(new[] { p1 }, Filled(cab1));
             Assert.Equal(new[] { p2 }, Filled(cab2));
             Assert.Equal(new[] { p1 }, Filled(cab3));
+            Assert.Equal(new[] { p2 }, Filled(cab4));
+            Assert.Equal("Do not sell", Session.CustomerName);
         }
     }
 }

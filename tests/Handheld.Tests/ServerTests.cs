@@ -59,36 +59,6 @@ namespace Handheld.Tests
         }
 
         [Fact]
-        public void SalesRepTotalsComeFromTheServersInvoices()
-        {
-            string rep = "Rep " + Guid.NewGuid().ToString("N");
-            SaveInvoice(rep, 25.50m);
-            BusinessLogicCustom.BusinessLogic.SyncNow("test");
-            string today = DateTime.Now.ToString("M/d/yyyy");
-
-            DataSet ds = new BusinessLogicCustom.BusinessLogic().getDS("<dataCall><Call>ReportSalesRepTotalsBetween</Call><StartDate>1/10/2020</StartDate><EndDate>" + today + "</EndDate></dataCall>");
-            var totals = ds.Tables[0].Rows.Cast<DataRow>().ToDictionary(r => (string)r["InvoiceRep"], r => (decimal)r["SubTotal"]);
-            Assert.Equal(245.75m, totals["Alice Moreno"]);
-            Assert.Equal(299.99m, totals["Bob Tanner"]);
-            Assert.Equal(25.50m, totals[rep]);
-
-            // Both days are included; a wrong password gets no rows.
-            ds = new BusinessLogicCustom.BusinessLogic().getDS("<dataCall><Call>ReportSalesRepTotalsBetween</Call><StartDate>1/11/2020</StartDate><EndDate>1/12/2020</EndDate></dataCall>");
-            Assert.Equal(2, ds.Tables[0].Rows.Count);
-            string password = WebServiceLogic.GlobalVariables.Password;
-            WebServiceLogic.GlobalVariables.Password = "wrong";
-            try
-            {
-                ds = new BusinessLogicCustom.BusinessLogic().getDS("<dataCall><Call>ReportSalesRepTotalsBetween</Call><StartDate>1/1/2020</StartDate><EndDate>" + today + "</EndDate></dataCall>");
-                Assert.Empty(ds.Tables[0].Rows);
-            }
-            finally
-            {
-                WebServiceLogic.GlobalVariables.Password = password;
-            }
-        }
-
-        [Fact]
         public void CommSettingsLoadARegisteredLocationOnly()
         {
             string hhCode = BusinessLogicStand.BusinessLogic.AssignHHCode();

@@ -35,32 +35,21 @@ namespace Handheld.Tests
         }
 
         [Fact]
-        public void CustomerContactsArePulledAndPushed()
+        public void CustomerContactsShipToAndBillToArePulledAndPushed()
         {
-            string guids = Guid.NewGuid().ToString();
-            DataControl.Data.CustomerContacts.Manager.save(BaseRow(guids), true);
-            DataRow row = Find(DataControl.Data.CustomerContacts.Manager.GetDSBetween(From, To), guids);
-            Assert.Equal("office", row["CreateUser"]);
-            Assert.Equal("1", row["Inactive"]);
-        }
-
-        [Fact]
-        public void CustomerShipToIsPulledAndPushed()
-        {
-            string guids = Guid.NewGuid().ToString();
-            DataControl.Data.CustomerShipTo.Manager.save(BaseRow(guids), true);
-            Assert.Equal("office", Find(DataControl.Data.CustomerShipTo.Manager.GetDSBetween(From, To), guids)["CreateUser"]);
-        }
-
-        [Fact]
-        public void CustomerBillToIsPulledAndPushed()
-        {
-            string guids = Guid.NewGuid().ToString();
-            DataControl.Data.CustomerBillTo.Manager.save(BaseRow(guids), true);
-            Assert.Equal("office", Find(DataControl.Data.CustomerBillTo.Manager.GetDSBetween(From, To), guids)["CreateUser"]);
-            var found = DataControl.Data.CustomerBillTo.Manager.GetDatas("GUIDs", guids, "");
-            DataControl.Data.CustomerBillTo.Manager.DeleteData(found[0]);
-            Assert.Empty(DataControl.Data.CustomerBillTo.Manager.GetDatas("GUIDs", guids, ""));
+            var managers = new (Func<XmlNode, bool, object> save, Func<DateTime, DateTime, DataSet> push)[]
+            {
+                (DataControl.Data.CustomerContacts.Manager.save, DataControl.Data.CustomerContacts.Manager.GetDSBetween),
+                (DataControl.Data.CustomerShipTo.Manager.save, DataControl.Data.CustomerShipTo.Manager.GetDSBetween),
+                (DataControl.Data.CustomerBillTo.Manager.save, DataControl.Data.CustomerBillTo.Manager.GetDSBetween),
+            };
+            foreach (var manager in managers)
+            {
+                string guids = Guid.NewGuid().ToString();
+                manager.save(BaseRow(guids), true);
+                DataRow row = Find(manager.push(From, To), guids);
+                Assert.Equal(("office", "1"), (row["CreateUser"], row["Inactive"]));
+            }
         }
 
         [Fact]

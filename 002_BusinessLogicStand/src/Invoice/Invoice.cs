@@ -51,9 +51,6 @@ namespace BusinessLogicStand.Invoice
         public static void loadInvoiceData(string p_strInvoiceGUIDs, string p_strCustomerGUIDs)
         {
                 c_strInvoiceGUIDs = p_strInvoiceGUIDs;
-                c_strCustomerGUIDs = p_strCustomerGUIDs;
-                c_intSellOnlyCount = -1;
-                c_intDoNotSellCount = -1;
 
                 if (p_strInvoiceGUIDs == null || p_strInvoiceGUIDs == "")
                 {
@@ -78,6 +75,9 @@ namespace BusinessLogicStand.Invoice
                 // An empty customer GUID leaves the current customer in place.
                 if (p_strCustomerGUIDs != null && p_strCustomerGUIDs != "")
                 {
+                    c_strCustomerGUIDs = p_strCustomerGUIDs;
+                    c_intSellOnlyCount = -1;
+                    c_intDoNotSellCount = -1;
                     IList<DataControl.Data.Customer.Data> cust = DataControl.Data.Customer.Manager.GetDatas("GUIDs", p_strCustomerGUIDs, "");
 	                if (cust.Count > 0)
 		                {
