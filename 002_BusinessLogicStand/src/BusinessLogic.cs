@@ -70,8 +70,8 @@ namespace BusinessLogicStand
         }
 
         /// <summary>
-        /// Any failure during sync or config reading is swallowed, so LastSync keeps its old value
-        /// when a sync fails.
+        /// A failure during sync or config reading reaches the caller, and LastSync keeps its old
+        /// value.
         /// </summary>
         public static void SyncNow(string p_strVersionNumber)
         {
@@ -94,7 +94,7 @@ namespace BusinessLogicStand
             }
             catch
             {
-                //do nothing
+                throw;
             }
         }
 

@@ -95,9 +95,17 @@ namespace TrakkerAndroid
 
             c_Setting.UserName = c_txtUserName.Text;
             c_Setting.Password = c_txtPassword.Text;
-            // int.Parse throws on an empty or non-numeric port, and nothing catches it, so Save
-            // fails before anything is written.
-            c_Setting.BLWSPort = int.Parse(c_txtBLPort.Text);
+            // An empty or non-numeric port is not saved: a message says so and the screen stays
+            // open, so the port can be corrected.
+            try
+            {
+                c_Setting.BLWSPort = int.Parse(c_txtBLPort.Text);
+            }
+            catch (Exception ex)
+            {
+                Toast.MakeText(this, "Invalid port: " + c_txtBLPort.Text, ToastLength.Long).Show();
+                return;
+            }
 
             // When both services share one port, the business-logic service is reached under the
             // "JobTrakker/" path instead of at the root.

@@ -71,13 +71,13 @@ namespace TrakkerAndroid
         {
             try
             {
-                // The app version string is passed with every sync; any error thrown by the sync
-                // is swallowed and the screen stays as it is.
+                // The app version string is passed with every sync; an error thrown by the sync
+                // is shown in a message and the screen stays as it is.
                 BusinessLogicCustom.BusinessLogic.SyncNow(GlobalVariables.VersionNumber);
             }
             catch (Exception ex)
             {
- 
+                Toast.MakeText(this, "Sync failed: " + ex.Message, ToastLength.Long).Show();
             }
         }
 

@@ -69,7 +69,7 @@ namespace TrakkerAndroid
             }
             catch (Exception ex)
             {
- 
+                Toast.MakeText(this, "Report failed: " + ex.Message, ToastLength.Long).Show();
             }
         }
 

@@ -80,7 +80,8 @@ namespace TrakkerAndroid
             DataSet oData = BusinessLogicCustom.BusinessLogic.retrieveDatabaseDS(oFormGrid.Tables[0].Rows[0]["tableName"].ToString());
             DataSet oFields = BusinessLogicCustom.BusinessLogic.retrieveDatabaseDS("FormGridSettings", "Form", c_strFormName);
             string strTemp = "";
-            for (int i = 0; i < oData.Tables[0].Rows.Count; i++)
+            // With no FormGridSettings rows there is no field to show, so no grid row is added.
+            for (int i = 0; i < oData.Tables[0].Rows.Count && oFields.Tables[0].Rows.Count > 0; i++)
             {
                 TableRow tr = new TableRow(this);
 

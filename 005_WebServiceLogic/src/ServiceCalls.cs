@@ -99,8 +99,8 @@ namespace WebServiceLogic
             }
             catch
             {
-                r_ds = new DataSet();
-                r_ds.Tables.Add(new DataTable());
+                // A failed call reaches the caller, which retries it once on the alternate URL.
+                throw;
             }
 
             return r_ds;

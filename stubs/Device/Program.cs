@@ -3,7 +3,8 @@
 // would, printing the top screen after each command:
 //   open <Activity> | show | click <id name | button text> | type <id name> <text>
 //   date <id name> <M/d/yyyy> | back | quit
-// When standard input is not a terminal each command is echoed as "> command" before its screen.
+// When standard input is not a terminal each command is echoed as "> command" before its screen;
+// a toast the app shows is printed as "(toast) text" above the screen.
 // Usage: HOME=<folder> LANG=en_US.UTF-8 mono stubs/Device/bin/Debug/net48/Device.exe
 using System;
 using System.Globalization;
@@ -100,6 +101,8 @@ namespace Device
 
         static void Show()
         {
+            foreach (var toast in Host.Toasts) Console.WriteLine("(toast) " + toast);
+            Host.Toasts.Clear();
             if (Host.Top == null) Console.WriteLine("(no activity open)");
             else foreach (var screenLine in Host.Screen()) Console.WriteLine(screenLine);
         }

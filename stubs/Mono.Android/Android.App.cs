@@ -80,6 +80,9 @@ namespace Android.App
 
         public static Activity Top => stack.LastOrDefault();
 
+        /// <summary>The toasts shown since the device last printed them.</summary>
+        public static readonly List<string> Toasts = new List<string>();
+
         /// <summary>The activities an app shows on the launcher (MainLauncher = true).</summary>
         public static Type[] Launchers(Assembly app) => app.GetTypes()
             .Where(t => typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
@@ -102,7 +105,7 @@ namespace Android.App
 
         internal static void Remove(Activity activity) => stack.Remove(activity);
 
-        public static void Reset() => stack.Clear();
+        public static void Reset() { stack.Clear(); Toasts.Clear(); }
 
         public static void Back() => Top?.OnBackPressed();
 

@@ -1,7 +1,8 @@
 // Stand-in for the Android platform (Mono.Android): Android.Widget, the widgets the app's layouts
 // and code use, and the list adapter. Each widget describes itself as text: a TextView its text,
 // an EditText "id: [text]", a button "[label]", a DatePicker "id: M/d/yyyy", a horizontal row
-// its parts on one line, a ListView the rows its adapter builds.
+// its parts on one line, a ListView the rows its adapter builds. A Toast's text goes to
+// Host.Toasts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -122,6 +123,19 @@ namespace Android.Widget
         public abstract int Count { get; }
         public abstract long GetItemId(int position);
         public abstract View GetView(int position, View convertView, ViewGroup parent);
+    }
+
+    public enum ToastLength { Short, Long }
+
+    public class Toast
+    {
+        readonly string text;
+
+        Toast(string text) { this.text = text; }
+
+        public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(text);
+
+        public void Show() => Android.App.Host.Toasts.Add(text);
     }
 
     public abstract class BaseAdapter<T> : BaseAdapter

@@ -13,9 +13,11 @@ namespace Handheld.Tests
     public class AppTests : IDisposable
     {
         private readonly Config.Data c_saved;
+        private readonly HandheldFixture c_fixture;
 
-        public AppTests()
+        public AppTests(HandheldFixture fixture)
         {
+            c_fixture = fixture;
             Host.Reset();
             c_saved = Config.Manager.GetDatas()[0];
         }
@@ -60,6 +62,13 @@ namespace Handheld.Tests
             Host.TypeText("CommSettings_txtUserName", "admin");
             Host.TypeText("CommSettings_txtPassword", "secret");
             Host.TypeText("CommSettings_txtLastPull", "not a date");
+            // A port that is not a number is refused with a message, and nothing is saved.
+            Host.TypeText("CommSettings_txtBLPort", "");
+            Host.Click("CommSettings_btnSave");
+            Assert.IsType<TrakkerAndroid.CommSettingsActivity>(Host.Top);
+            Assert.Equal("Invalid port: ", Host.Toasts.Single());
+            Assert.Empty(Config.Manager.GetDatas());
+            Host.TypeText("CommSettings_txtBLPort", "32325");
             Host.Click("CommSettings_btnSave");
 
             Assert.Null(Host.Top);
@@ -112,6 +121,21 @@ namespace Handheld.Tests
         }
 
         [Fact]
+        public void ReportsAndSyncShowAMessageWhileTheServerIsDown()
+        {
+            c_fixture.WhileServerDown(() =>
+            {
+                PickDates("reporQuery_ReportQuery_btnReport");
+                Assert.DoesNotContain(Host.Screen(), l => l.StartsWith("Total Sales"));
+                Assert.StartsWith("Report failed: ", Host.Toasts.Single());
+
+                Host.Launch(typeof(TrakkerAndroid.MainActivity));
+                Host.Click("main_btnSyncNow");
+                Assert.StartsWith("Sync failed: ", Host.Toasts.Last());
+            });
+        }
+
+        [Fact]
         public void MainMenuSyncsAndOpensTheCustomersGridAndDetail()
         {
             Host.Launch(Host.Launchers(typeof(TrakkerAndroid.Resource).Assembly).Single(t => t.Name == "MainActivity"));
@@ -133,6 +157,18 @@ namespace Handheld.Tests
             Host.Back();
             Host.Click("main_btnMaintenance");
             Assert.IsType<TrakkerAndroid.CommSettingsActivity>(Host.Top);
+
+            // A grid form with no FormGridSettings rows opens with no grid rows.
+            var grid = LocalRows.Save(DataControl.Settings.FormGrid.Manager.SaveData, new DataControl.Settings.FormGrid.Data { Form = "h_NoFields", tableName = "Customers" });
+            try
+            {
+                Host.Launch(new Android.Content.Intent(null, typeof(TrakkerAndroid.TabGridActivity)).PutExtra("FormName", "h_NoFields"));
+                Assert.Equal("h_NoFields", Host.Top.Title);
+            }
+            finally
+            {
+                DataControl.Settings.FormGrid.Manager.DeleteData(grid);
+            }
         }
     }
 }

@@ -13,12 +13,13 @@ namespace Handheld.Tests
     {
         public const int SyncPort = 32423, BLPort = 32425;
 
-        public BackOfficeServer.Server Server { get; }
+        private static readonly string c_strData = Path.Combine(Path.GetDirectoryName(typeof(HandheldFixture).Assembly.Location), "data");
+
+        public BackOfficeServer.Server Server { get; private set; }
 
         public HandheldFixture()
         {
-            string dir = Path.GetDirectoryName(typeof(HandheldFixture).Assembly.Location);
-            Server = new BackOfficeServer.Server(Path.Combine(dir, "data"), SyncPort, BLPort);
+            Server = new BackOfficeServer.Server(c_strData, SyncPort, BLPort);
             Server.Start();
 
             if (DataControl.Settings.Config.Manager.GetDatas().Count == 0)
@@ -46,6 +47,21 @@ namespace Handheld.Tests
             // Config row.
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(DataControl.GlobalFunctions).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(WebServiceLogic.ServiceCalls).TypeHandle);
+        }
+
+        /// <summary>Runs p_action while the server is unreachable, then starts a fresh one.</summary>
+        public void WhileServerDown(Action p_action)
+        {
+            Server.Stop();
+            try
+            {
+                p_action();
+            }
+            finally
+            {
+                Server = new BackOfficeServer.Server(c_strData, SyncPort, BLPort);
+                Server.Start();
+            }
         }
 
         public void Dispose()
