@@ -121,7 +121,7 @@ namespace BusinessLogicStand
             DateTime time = System.DateTime.Now;                  
             int intDayOfYear = time.DayOfYear;
 
-            return intDayOfYear.ToString() + System.DateTime.Now.Year.ToString() + System.DateTime.Now.Hour.ToString() + System.DateTime.Now.Minute.ToString();
+            return intDayOfYear.ToString() + time.Year.ToString() + time.Hour.ToString() + time.Minute.ToString();
         }
 
         public static bool ValidateAndLoadCommSettings(string p_strHHCode, string p_strLocationName, string p_strURL, 

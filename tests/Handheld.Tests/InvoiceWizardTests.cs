@@ -40,6 +40,8 @@ namespace Handheld.Tests
             Clocked(inv, amy, Day.AddDays(1), 30, "Starting Appointment");
             Clocked(inv, bob, Day, 15, "Starting Appointment");
             Clocked(inv, bob, Day.AddHours(1), 30, "Lunch");
+            Clock.Manager.SaveData(new Clock.Data { GUIDs = NewId(), tblInvoiceGUIDs = inv, CreateUser = bob, CreateDateTime = Day.AddHours(2),
+                StartClock = Day.AddHours(2), Notes = "Resuming Appointment" }); // still running: no stop time
 
             Wizard.CalculateLabor(Rule(1, 0), inv);
 
@@ -74,8 +76,9 @@ namespace Handheld.Tests
         {
             string inv = NewId(), open = InvoiceTests.Cabinet(inv), shipTo = InvoiceTests.Cabinet(inv, NewId());
             string labor = Product(1, 0), checkLabor = Product(1, 1), part = Product(0, 0);
+            var gone = InvoiceTests.Line(open, NewId(), 1, 30m, wizard: 1); // its product is gone
             var removed = InvoiceTests.Line(open, labor, 2, 30m, wizard: 1);
-            var kept = new[] { InvoiceTests.Line(open, labor, 1, 30m), InvoiceTests.Line(open, checkLabor, 1, 0m, wizard: 1),
+            var kept = new[] { gone, InvoiceTests.Line(open, labor, 1, 30m), InvoiceTests.Line(open, checkLabor, 1, 0m, wizard: 1),
                 InvoiceTests.Line(open, part, 3, 5m, wizard: 1), InvoiceTests.Line(shipTo, labor, 2, 30m, wizard: 1) };
 
             Wizard.RemoveWizardLabor(inv);
@@ -90,6 +93,7 @@ namespace Handheld.Tests
             string cab = InvoiceTests.Cabinet(NewId());
             var check = InvoiceTests.Line(cab, Product(0, 1), 1, 0m);
             var part = InvoiceTests.Line(cab, Product(0, 0), 2, 5m);
+            InvoiceTests.Line(cab, NewId(), 1, 5m); // its product is gone
 
             Wizard.RemoveCheckList(cab);
 

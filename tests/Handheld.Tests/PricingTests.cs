@@ -36,6 +36,7 @@ namespace Handheld.Tests
         {
             string cust = LoadCustomer(), p1 = NewId(), p2 = NewId();
             Breaks(p1, cust, (1, 10, 5.00m), (11, -1, 4.00m));
+            Breaks(p2, NewId(), (1, -1, 1.00m)); // another customer's own break
             Breaks(p2, null, (1, -1, 9.00m));
             bool specific = false;
 

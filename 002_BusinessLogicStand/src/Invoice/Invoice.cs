@@ -45,8 +45,9 @@ namespace BusinessLogicStand.Invoice
 
 
         /// <summary>
-        /// Sets the current invoice and customer. An empty or unknown invoice GUID gives a new
-        /// blank invoice and leaves the cabinet list unchanged.
+        /// Sets the current invoice and customer. An empty invoice GUID gives a new blank invoice
+        /// and leaves the cabinet list unchanged; an unknown one gives a new blank invoice with
+        /// that GUID's cabinets (none), not the previous invoice's.
         /// </summary>
         public static void loadInvoiceData(string p_strInvoiceGUIDs, string p_strCustomerGUIDs)
         {
@@ -68,6 +69,7 @@ namespace BusinessLogicStand.Invoice
                     else
                     {
                         c_inv = new DataControl.Data.Invoice.Data();
+                        c_invCab = DataControl.Data.InvoiceCabinet.Manager.GetDatas("tblInvoiceGUIDs", c_strInvoiceGUIDs, "");
                     }
                     
                 }
@@ -229,8 +231,7 @@ namespace BusinessLogicStand.Invoice
 
         /// <summary>
         /// Rebuilds the quantity maps, subtotal and item count from the stored cabinet products.
-        /// The subtotal is reset here but the per-cabinet map is not, so quantities already there
-        /// are added to again.
+        /// Both maps and the subtotal are reset first, so a second reload does not add again.
         /// </summary>
         public static void ReloadInvoiceProducts()
         {
@@ -239,6 +240,7 @@ namespace BusinessLogicStand.Invoice
                 // Totals are reset before the early return, so with no invoice they read as zero.
                 c_decTotalQtyOfItemsSold = 0;
                 c_hshProducts.Clear();
+                c_hshProductCabinet.Clear();
                 c_decSubTotal = 0;
 
                 if (c_strInvoiceGUIDs == null || c_strInvoiceGUIDs == "")
@@ -540,6 +542,11 @@ namespace BusinessLogicStand.Invoice
             }
 
             IList<DataControl.Data.ProductByCustomer.Data> prodCust = DataControl.Data.ProductByCustomer.Manager.GetDatas(strFields, strValues, "");
+            if (p_blnCustomerSpecialPrice == false)
+            {
+                // Product-wide breaks are the links with no customer, never another customer's.
+                prodCust = new List<DataControl.Data.ProductByCustomer.Data>(prodCust).FindAll(p => string.IsNullOrEmpty(p.tblCustomerGUIDs));
+            }
             if (prodCust.Count > 0)
             {
                 IList<DataControl.Data.ProductByCustomerPrice.Data> prodCustPrice = DataControl.Data.ProductByCustomerPrice.Manager.GetDatas("tblProductByCustomerGUIDs", prodCust[0].GUIDs, "");
@@ -669,9 +676,9 @@ namespace BusinessLogicStand.Invoice
                         AddProduct(inspCabInvProd.tblProductGUIDs, inspCabInvProd.tblInvoiceCabinetGUIDs, inspCabInvProd.Quantity);
 
                         DataControl.Data.InvoiceCabinetProduct.Manager.SaveData(inspCabInvProd);
-                        // Only the first template row is recorded; if it was not allowed, the
+                        // Only the first row filled is recorded; if no row was allowed, the
                         // result stays "".
-                        if (iRow == 0)
+                        if (cabInvProdGuid == "")
                         {
                             cabInvProdGuid = inspCabInvProd.GUIDs;
                         }

@@ -59,11 +59,15 @@ namespace BusinessLogicStand.Invoice
                     d3.Manual = false;
                 }
 
-                // A clock with no stop time is still at its pre-1970 value, which gives a large
-                // negative duration.
+                // A clock with no stop time is still at its pre-1970 value (running, as
+                // TimeClockRunning reads it) and adds no minutes yet.
                 double d = (timeClocks[i].StopClock -
                     timeClocks[i].StartClock).TotalMinutes;
                 d = Math.Round(d, 0);
+                if (timeClocks[i].StopClock < DateTime.Parse("01/01/1970"))
+                {
+                    d = 0;
+                }
                 // Only clocks whose notes hold these phrases are counted. Others still create or
                 // save the day row but add no time. A null Notes throws.
                 if (timeClocks[i].Notes.IndexOf("Start Travel Time") > -1)
@@ -184,11 +188,10 @@ namespace BusinessLogicStand.Invoice
                                     = DataControl.Data.Product.Manager.GetDatas(
                                             "GUIDs", parts[j].tblProductGUIDs, "");
 
-                                if (data != null)
+                                if (data != null && data.Count > 0)
                                 {
-                                    // Only labor items that are not check-only are removed. An
-                                    // empty product list makes data[0] throw, which ends the whole
-                                    // pass.
+                                    // Only labor items that are not check-only are removed. A
+                                    // line whose product is gone is passed over.
                                     if (data[0].CheckOnly != 1 && data[0].Labor == 1)
                                     {
                                         parts[j].Quantity = 0;
@@ -223,7 +226,7 @@ namespace BusinessLogicStand.Invoice
                 {
                     IList<DataControl.Data.Product.Data> data
                         = DataControl.Data.Product.Manager.GetDatas("GUIDs", Parts[j].tblProductGUIDs, "");
-                    if (data != null)
+                    if (data != null && data.Count > 0)
                     {
                         if (data[0].CheckOnly == 1)
                         {
