@@ -54,8 +54,9 @@ namespace DataControl
         }
 
         /// <summary>
-        /// Keys are prefix + short date + milliseconds since midnight + a counter cycling 1..9999
-        /// then 0, so two keys made in the same millisecond still differ until the counter wraps.
+        /// Keys are prefix + short date + milliseconds since midnight + a four-digit counter
+        /// cycling 1..9999 then 0, so two keys made in the same millisecond still differ until the
+        /// counter wraps.
         /// </summary>
         public static string getNextGUIDs()
         {
@@ -69,7 +70,7 @@ namespace DataControl
             }
             // The date format follows the device culture, so keys made on devices with different
             // cultures differ in layout.
-            return DataControl.GlobalFunctions.CompanyCode + DateTime.Now.ToShortDateString() + DateTime.Now.TimeOfDay.TotalMilliseconds.ToString() + c_intGUIDs.ToString();
+            return DataControl.GlobalFunctions.CompanyCode + DateTime.Now.ToShortDateString() + DateTime.Now.TimeOfDay.TotalMilliseconds.ToString() + c_intGUIDs.ToString("0000");
         }
 
         public static string CompanyCode

@@ -39,5 +39,13 @@ namespace Handheld.Tests
             Assert.Throws<ArgumentException>(() => Customer.Manager.GetDatas("Name = '' or 1", "x", ""));
             Assert.Throws<ArgumentException>(() => Customer.Manager.GetDatas("Name", "x", "Name; drop table data"));
         }
+
+        [Fact]
+        public void MultiFieldSearchIgnoresCaseOnEveryField()
+        {
+            string guids = Guid.NewGuid().ToString();
+            Customer.Manager.save(Row(guids, "3/1/2020 10:00:00 AM", "Mixed Case"), true);
+            Assert.Single(Customer.Manager.GetDatas(new[] { "Name", "GUIDs" }, new[] { "mixed case", guids }, ""));
+        }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Globalization;
+using System.Threading;
 using System.Xml;
 using Xunit;
 using ICP = DataControl.Data.InvoiceCabinetProduct;
@@ -82,6 +84,52 @@ namespace Handheld.Tests
             Assert.Equal(ICP.Data.PricingType.TemplateDefault, back[0].ManualPrice);
             Assert.Equal("Y", back[0].Taxable);
             Assert.Equal("prod", back[0].tblProductGUIDs);
+        }
+
+        [Fact]
+        public void ImportReadsPeriodDecimalsOnACommaDecimalDevice()
+        {
+            CultureInfo device = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Func<string, XmlNode> row = field => Row("<Row><GUIDs>" + Guid.NewGuid() + "</GUIDs><ChangeDateTime>5/2/2020 8:00:00 AM</ChangeDateTime><" + field + ">12.75</" + field + "></Row>");
+                Assert.All(new[]
+                {
+                    DataControl.Data.GeoTracking.Manager.save(row("Latitude"), true).Latitude,
+                    DataControl.Data.Invoice.Manager.save(row("Subtotal"), true).Subtotal,
+                    DataControl.Data.InvoiceCabinet.Manager.save(row("PercentDisc"), true).PercentDisc,
+                    DataControl.Data.Packaging.Manager.save(row("Price"), true).Price,
+                    DataControl.Data.Service.Manager.save(row("UsedQuantity"), true).UsedQuantity,
+                    DataControl.Data.TaxCode.Manager.save(row("TaxRate1"), true).TaxRate1,
+                    DataControl.Data.TemplateProduct.Manager.save(row("Quantity"), true).Quantity,
+                    DataControl.Data.ProductByCustomerPrice.Manager.save(row("Price"), true).Price,
+                    DataControl.Data.ProductPricing.Manager.save(row("Price0"), true).Price0,
+                    DataControl.Data.InvoicePayment.Manager.save(row("Amount"), true).Amount,
+                }, value => Assert.Equal(12.75m, value));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = device;
+            }
+        }
+
+        [Fact]
+        public void ImportKeepsMinimumParentTableAndSyncStampsButNoCardSecrets()
+        {
+            string guids = Guid.NewGuid().ToString(), head = "<Row><GUIDs>" + guids + "</GUIDs><ChangeDateTime>5/2/2020 8:00:00 AM</ChangeDateTime>";
+            Assert.Equal(4m, DataControl.Data.ProductLocation.Manager.save(Row(head + "<Minimum>4</Minimum></Row>"), true).Minimum);
+            Assert.Equal("Customer", DataControl.Settings.Form.Manager.save(Row(head + "<parentTable>Customer</parentTable></Row>")).ParentTable);
+
+            XmlNode order = Row(head + "<ChangeUser>office</ChangeUser><OrderNumber>7</OrderNumber></Row>");
+            DataControl.Data.OrderHeader.Manager.save(order, true);
+            DataControl.Data.OrderHeader.Manager.save(order, true);
+            var header = DataControl.Data.OrderHeader.Manager.GetDatas("GUIDs", guids, "")[0];
+            Assert.Equal((new DateTime(2020, 5, 2, 8, 0, 0), "office"), (header.ChangeDateTime, header.ChangeUser));
+
+            DataControl.Data.InvoicePayment.Manager.save(Row(head + "<CardNumber>4111111111111111</CardNumber><VerifyID>123</VerifyID></Row>"), true);
+            var payment = DataControl.Data.InvoicePayment.Manager.GetDatas("GUIDs", guids, "")[0];
+            Assert.Equal(("1111", ""), (payment.CardNumber, payment.VerifyID));
         }
     }
 }

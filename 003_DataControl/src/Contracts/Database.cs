@@ -44,8 +44,8 @@ namespace DataControl.Contracts
             {
                 strSQL += " = ?";
             }
-            // COLLATE NOCASE follows the last comparison only, so with several fields only the
-            // final one ignores case.
+            // COLLATE NOCASE follows the comparison, so the match ignores case; the multi-field
+            // search adds it after each comparison.
             strSQL += " COLLATE NOCASE ";
 
             // Throws NullReferenceException if strOrderBy is null; pass "" for no ordering.
@@ -83,12 +83,11 @@ namespace DataControl.Contracts
                 {
                     strSQL += " " + CheckFieldName(strField[q]) + " = ?";
                 }
+                strSQL += " COLLATE NOCASE ";
             }
-            strSQL += " COLLATE NOCASE ";
 
-            // Unlike the single-field overload, this does not trim, so an order of only spaces
-            // reaches CheckOrderBy and produces "order by " with nothing after it.
-            if (strOrderBy == "")
+            // As in the single-field overload, an order of only spaces means no ordering.
+            if (strOrderBy.Trim() == "")
             {
                 return Query<T>(strSQL, strValue);
             }

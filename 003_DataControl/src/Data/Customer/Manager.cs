@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Data;
 using System.Xml;
@@ -182,7 +183,7 @@ namespace DataControl.Data.Customer
             catch { }
             try
             {
-                dataret.CreditLimit = decimal.Parse(xmlNodeRow["CreditLimit"].InnerText);
+                dataret.CreditLimit = decimal.Parse(xmlNodeRow["CreditLimit"].InnerText, CultureInfo.InvariantCulture);
             }
             catch { }
             try { dataret.PORequired = Int32.Parse(xmlNodeRow["PORequired"].InnerText); }

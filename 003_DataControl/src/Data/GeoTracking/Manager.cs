@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Collections;
 using System.Data;
@@ -141,14 +142,14 @@ namespace DataControl.Data.GeoTracking
             catch { }
             try
             {
-                // Coordinates are parsed with Convert.ToDecimal, which uses the current culture's
-                // decimal separator.
-                dbDataSave.Latitude = Convert.ToDecimal(xmlNodeRow["Latitude"].InnerText);
+                // Coordinates are read with a period as the decimal separator, whatever the
+                // device culture.
+                dbDataSave.Latitude = Convert.ToDecimal(xmlNodeRow["Latitude"].InnerText, CultureInfo.InvariantCulture);
             }
             catch { }
             try
             {
-                dbDataSave.Longitude = Convert.ToDecimal(xmlNodeRow["Longitude"].InnerText);
+                dbDataSave.Longitude = Convert.ToDecimal(xmlNodeRow["Longitude"].InnerText, CultureInfo.InvariantCulture);
             }
             catch { }
             try

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Data;
 using System.Collections.Generic;
 using System.Xml;
@@ -244,27 +245,27 @@ namespace DataControl.Data.Invoice
 			}
             try
             {
-                // Amounts are parsed with the current culture, so a decimal separator that culture
-                // does not accept leaves the old amount.
-                data.Subtotal = decimal.Parse(xmlNodeRow["Subtotal"].InnerText);
+                // Amounts are read with a period as the decimal separator, as the server writes
+                // them, whatever the device culture.
+                data.Subtotal = decimal.Parse(xmlNodeRow["Subtotal"].InnerText, CultureInfo.InvariantCulture);
             } catch
             {
 			}
             try
             {
-                data.Discount = decimal.Parse(xmlNodeRow["Discount"].InnerText);
+                data.Discount = decimal.Parse(xmlNodeRow["Discount"].InnerText, CultureInfo.InvariantCulture);
             } catch
             {
 			}
             try
             {
-                data.Tax = decimal.Parse(xmlNodeRow["Tax"].InnerText);
+                data.Tax = decimal.Parse(xmlNodeRow["Tax"].InnerText, CultureInfo.InvariantCulture);
             } catch
             {
 			}
             try
             {
-                data.LowTax = decimal.Parse(xmlNodeRow["LowTax"].InnerText);
+                data.LowTax = decimal.Parse(xmlNodeRow["LowTax"].InnerText, CultureInfo.InvariantCulture);
             } catch
             {
 			}
@@ -276,7 +277,7 @@ namespace DataControl.Data.Invoice
 			}
             try
             {
-                data.OtherCharges = decimal.Parse(xmlNodeRow["OtherCharges"].InnerText);
+                data.OtherCharges = decimal.Parse(xmlNodeRow["OtherCharges"].InnerText, CultureInfo.InvariantCulture);
             } catch
             {
 			}
@@ -288,7 +289,7 @@ namespace DataControl.Data.Invoice
 			}
             try
             {
-                data.OtherCharges2 = decimal.Parse(xmlNodeRow["OtherCharges2"].InnerText);
+                data.OtherCharges2 = decimal.Parse(xmlNodeRow["OtherCharges2"].InnerText, CultureInfo.InvariantCulture);
             } catch
             {
 			}
@@ -324,7 +325,7 @@ namespace DataControl.Data.Invoice
 			}
             try
             {
-                data.TotalTaxable = decimal.Parse(xmlNodeRow["TotalTaxable"].InnerText);
+                data.TotalTaxable = decimal.Parse(xmlNodeRow["TotalTaxable"].InnerText, CultureInfo.InvariantCulture);
             } catch
             {
 			}
@@ -336,7 +337,7 @@ namespace DataControl.Data.Invoice
 			}
             try
             {
-                data.PackagingCharges = decimal.Parse(xmlNodeRow["PackagingCharges"].InnerText);
+                data.PackagingCharges = decimal.Parse(xmlNodeRow["PackagingCharges"].InnerText, CultureInfo.InvariantCulture);
             } catch
             {
 			}
@@ -348,20 +349,20 @@ namespace DataControl.Data.Invoice
 			}
             try
             {
-                data.PackagingCharges2 = decimal.Parse(xmlNodeRow["PackagingCharges2"].InnerText);
+                data.PackagingCharges2 = decimal.Parse(xmlNodeRow["PackagingCharges2"].InnerText, CultureInfo.InvariantCulture);
             } catch
             {
 			}
             try
             {
-                data.AfterDiscount = decimal.Parse(xmlNodeRow["AfterDiscount"].InnerText);
+                data.AfterDiscount = decimal.Parse(xmlNodeRow["AfterDiscount"].InnerText, CultureInfo.InvariantCulture);
             }
             catch
             {
 			}
             try
             {
-                data.GrandTotal = decimal.Parse(xmlNodeRow["GrandTotal"].InnerText);
+                data.GrandTotal = decimal.Parse(xmlNodeRow["GrandTotal"].InnerText, CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -398,7 +399,7 @@ namespace DataControl.Data.Invoice
 			}
             try
             {
-                data.TotalQtyOfItemsSold = decimal.Parse(xmlNodeRow["TotalQtyOfItemsSold"].InnerText);
+                data.TotalQtyOfItemsSold = decimal.Parse(xmlNodeRow["TotalQtyOfItemsSold"].InnerText, CultureInfo.InvariantCulture);
             }
             catch
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using SQLite;
 using System.Data;
@@ -164,9 +165,9 @@ namespace DataControl.Data.InvoiceCabinet
 			{}
 			try 
 			{
-				// decimal.Parse is also culture dependent. For example, "12,5" reads as 12.5 only
-				// under a comma-decimal culture.
-				dataret.PercentDisc = decimal.Parse(xmlNodeRow["PercentDisc"].InnerText.ToString());
+				// The discount is read with a period as the decimal separator, e.g. "12.5", whatever
+				// the device culture.
+				dataret.PercentDisc = decimal.Parse(xmlNodeRow["PercentDisc"].InnerText.ToString(), CultureInfo.InvariantCulture);
 			}
 			catch 
 			{}

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using SQLite;
 using System.Xml;
@@ -162,14 +163,14 @@ namespace DataControl.Data.InvoiceCabinetProduct
 			{}
 			try 
 			{
-				// Quantity and Price are parsed with the current culture.
-				dataret.Quantity =decimal.Parse(xmlNodeRow["Quantity"].InnerText.ToString());
+				// Quantity and Price are read with a period as the decimal separator.
+				dataret.Quantity =decimal.Parse(xmlNodeRow["Quantity"].InnerText.ToString(), CultureInfo.InvariantCulture);
 			}
 			catch 
 			{}
 			try 
 			{
-				dataret.Price =decimal.Parse(xmlNodeRow["Price"].InnerText.ToString());
+				dataret.Price =decimal.Parse(xmlNodeRow["Price"].InnerText.ToString(), CultureInfo.InvariantCulture);
 			}
 			catch 
 			{}

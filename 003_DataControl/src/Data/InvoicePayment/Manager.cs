@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Data;
 using System.Collections.Generic;
 using DataControl.Contracts;
@@ -165,18 +166,21 @@ namespace DataControl.Data.InvoicePayment
 			} catch {}
 			//Numerics
 			try {
-				// decimal.Parse and DateTime.Parse use the device's current culture, so text in a
-				// different number or date format is skipped and the field keeps its old value.
-				data.Amount 				= decimal.Parse(xmlNodeRow["Amount"].InnerText);
+				// The amount is read with a period as the decimal separator; DateTime.Parse uses the
+				// device's current culture.
+				data.Amount 				= decimal.Parse(xmlNodeRow["Amount"].InnerText, CultureInfo.InvariantCulture);
 			} catch {}
 			try {
+				// Only the last four digits of the card number are stored on the device.
 				data.CardNumber 				= xmlNodeRow["CardNumber"].InnerText;
+				data.CardNumber 				= data.CardNumber.Substring(Math.Max(0, data.CardNumber.Length - 4));
 			} catch {}
 			try {
 				data.ExpDate 				= DateTime.Parse(xmlNodeRow["ExpDate"].InnerText); 
 			} catch {}
 			try {
-				data.VerifyID 				= xmlNodeRow["VerifyID"].InnerText;
+				// The card verification code is not stored.
+				data.VerifyID 				= "";
 			} catch {}
 			try {
 				data.AuthNumber 				= xmlNodeRow["AuthNumber"].InnerText;

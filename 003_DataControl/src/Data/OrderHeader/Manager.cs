@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Xml;
 
@@ -257,7 +258,7 @@ namespace DataControl.Data.OrderHeader
             }
             try
             {
-                objData.TotalWeight = decimal.Parse(xmlNodeRow["TotalWeight"].InnerText);
+                objData.TotalWeight = decimal.Parse(xmlNodeRow["TotalWeight"].InnerText, CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -326,7 +327,7 @@ namespace DataControl.Data.OrderHeader
         }
 
         /// <summary>
-        /// blnSync is ignored here: the repository is always called without it.
+        /// blnSync is passed to the repository, so a sync save keeps the row's own change stamps.
         /// </summary>
         public static int SaveData(Data item, bool blnSync)
         {
@@ -336,7 +337,7 @@ namespace DataControl.Data.OrderHeader
             {
                 item.OrderNumber = createOrderNumber();
             }
-            return Repository.SaveData(item);
+            return Repository.SaveData(item, blnSync);
         }
 
         public static int DeleteData(Data item)
@@ -345,14 +346,14 @@ namespace DataControl.Data.OrderHeader
         }
 
         /// <summary>
-        /// Builds year, month, day, hour and minute without zero padding, then the counter; e.g.
-        /// 2024-03-05 09:07 with count 12 gives "2024359712". Without padding, different times can
-        /// give the same digits, and the counter resets on restart, so uniqueness is not assured.
+        /// Builds the zero-padded date and time to the second, then the counter; e.g.
+        /// 2024-03-05 09:07:04 with count 12 gives "2024030509070412". The fixed-width time keeps
+        /// different times apart, and after a restart the counter starts again in a later second.
         /// </summary>
         public static string createOrderNumber()
         {
             c_intCount++;
-            return DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + c_intCount.ToString();
+            return DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture) + c_intCount.ToString();
         }
         #endregion
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Data;
 using System.Xml;
 using SQLite;
@@ -168,9 +169,9 @@ namespace DataControl.Data.Packaging
             catch { }
             try { dataItem.Name = xmlNodeRow["Name"].InnerText; }
             catch { }
-            // decimal.Parse uses the current culture, so "1,50" and "1.50" can read differently.
+            // The price is read with a period as the decimal separator, as the server writes it.
             // On failure, Price keeps its earlier value, which is 0 for a new item.
-            try { dataItem.Price = decimal.Parse(xmlNodeRow["Price"].InnerText); }
+            try { dataItem.Price = decimal.Parse(xmlNodeRow["Price"].InnerText, CultureInfo.InvariantCulture); }
             catch { }
 
             // Passes blnSync so the write is recorded as a sync write.

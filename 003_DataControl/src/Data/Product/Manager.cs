@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Data;
 using System.Xml;
@@ -74,7 +75,7 @@ namespace DataControl.Data.Product
             catch { }
             try
             {
-                dataret.Price = decimal.Parse(xmlNodeRow["Price"].InnerText);
+                dataret.Price = decimal.Parse(xmlNodeRow["Price"].InnerText, CultureInfo.InvariantCulture);
             }
             catch { }
             try
@@ -124,7 +125,7 @@ namespace DataControl.Data.Product
             catch { }
             try
             {
-                dataret.WarrantyLaborOnlyPrice = decimal.Parse(xmlNodeRow["WarrantyLaborOnlyPrice"].InnerText);
+                dataret.WarrantyLaborOnlyPrice = decimal.Parse(xmlNodeRow["WarrantyLaborOnlyPrice"].InnerText, CultureInfo.InvariantCulture);
             }
             catch { }
             Manager.SaveData(dataret, blnSync);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Collections;
 using System.Data;
@@ -151,9 +152,9 @@ namespace DataControl.Data.ProductByCustomerPrice
             catch { }
             try
             {
-                // Price is parsed with the current culture, so the decimal separator must match
-                // the device settings.
-                dbDataSave.Price = Convert.ToDecimal(xmlNodeRow["Price"].InnerText);
+                // Price is read with a period as the decimal separator, whatever the device
+                // culture.
+                dbDataSave.Price = Convert.ToDecimal(xmlNodeRow["Price"].InnerText, CultureInfo.InvariantCulture);
             }
             catch { }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Data;
 using System.Xml;
 using SQLite;
@@ -106,8 +107,8 @@ namespace DataControl.Data.ProductInventory
 
 			item.GUIDs = xmlNodeRow["GUIDs"].InnerText;
 			// Each field is copied in its own try block. Missing or unparsable elements keep the
-			// previous or default value. Decimal and DateTime parsing follow the current culture,
-			// so "1,5" and "1.5" read differently by locale.
+			// previous or default value. Decimals are read with a period as the decimal separator;
+			// DateTime parsing follows the current culture.
 			try
 			{
 				item.CreateDateTime = DateTime.Parse(xmlNodeRow["CreateDateTime"].InnerText);
@@ -160,7 +161,7 @@ namespace DataControl.Data.ProductInventory
 			catch{}
 			try
 			{
-				item.Quantity = Decimal.Parse(xmlNodeRow["Quantity"].InnerText);
+				item.Quantity = Decimal.Parse(xmlNodeRow["Quantity"].InnerText, CultureInfo.InvariantCulture);
 			}
 			catch{}
 			try

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Data;
 using System.Xml;
 using SQLite;
@@ -103,7 +104,8 @@ namespace DataControl.Data.ProductLocation
 
 			item.GUIDs = xmlNodeRow["GUIDs"].InnerText;
 			// Fields are copied one by one. A missing element or parse failure keeps the previous
-			// or default value, and numbers and dates parse under the current culture.
+			// or default value. Decimals are read with a period as the decimal separator, and dates
+			// parse under the current culture.
 			try
 			{
 				item.CreateDateTime = DateTime.Parse(xmlNodeRow["CreateDateTime"].InnerText);
@@ -151,7 +153,12 @@ namespace DataControl.Data.ProductLocation
 			catch{}
 			try
 			{
-				item.QtyInTruck = Decimal.Parse(xmlNodeRow["QtyInTruck"].InnerText);
+				item.Minimum = Decimal.Parse(xmlNodeRow["Minimum"].InnerText, CultureInfo.InvariantCulture);
+			}
+			catch{}
+			try
+			{
+				item.QtyInTruck = Decimal.Parse(xmlNodeRow["QtyInTruck"].InnerText, CultureInfo.InvariantCulture);
 			}
 			catch{}
 			try
@@ -167,7 +174,7 @@ namespace DataControl.Data.ProductLocation
 			try
 			{
 				// Reads the element named MinimumQty into the MininumQty property.
-				item.MininumQty = Decimal.Parse(xmlNodeRow["MinimumQty"].InnerText);
+				item.MininumQty = Decimal.Parse(xmlNodeRow["MinimumQty"].InnerText, CultureInfo.InvariantCulture);
 			}
 			catch{}
 			

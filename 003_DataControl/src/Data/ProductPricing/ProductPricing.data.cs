@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using DataControl.Contracts;
 using System.IO;
 using SQLite;
@@ -264,81 +265,81 @@ namespace DataControl.Data.ProductPricing
 			// leaves that field as it was, which is 0 on a new record.
 			try { datarecord.tblProductGUIDs = xmlNodeRow["tblProductGUIDs"].InnerText; }
 			catch { }
-			// decimal.Parse follows the device culture, so a price with the other decimal
-			// separator is skipped and the old price stays.
-			try { datarecord.Price0 = decimal.Parse(xmlNodeRow["Price0"].InnerText); }
+			// Prices are read with a period as the decimal separator, whatever the device
+			// culture; an unreadable price leaves the old one.
+			try { datarecord.Price0 = decimal.Parse(xmlNodeRow["Price0"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price1 = decimal.Parse(xmlNodeRow["Price1"].InnerText); }
+			try { datarecord.Price1 = decimal.Parse(xmlNodeRow["Price1"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price2 = decimal.Parse(xmlNodeRow["Price2"].InnerText); }
+			try { datarecord.Price2 = decimal.Parse(xmlNodeRow["Price2"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price3 = decimal.Parse(xmlNodeRow["Price3"].InnerText); }
+			try { datarecord.Price3 = decimal.Parse(xmlNodeRow["Price3"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price4 = decimal.Parse(xmlNodeRow["Price4"].InnerText); }
+			try { datarecord.Price4 = decimal.Parse(xmlNodeRow["Price4"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price5 = decimal.Parse(xmlNodeRow["Price5"].InnerText); }
+			try { datarecord.Price5 = decimal.Parse(xmlNodeRow["Price5"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price6 = decimal.Parse(xmlNodeRow["Price6"].InnerText); }
+			try { datarecord.Price6 = decimal.Parse(xmlNodeRow["Price6"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price7 = decimal.Parse(xmlNodeRow["Price7"].InnerText); }
+			try { datarecord.Price7 = decimal.Parse(xmlNodeRow["Price7"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price8 = decimal.Parse(xmlNodeRow["Price8"].InnerText); }
+			try { datarecord.Price8 = decimal.Parse(xmlNodeRow["Price8"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price9 = decimal.Parse(xmlNodeRow["Price9"].InnerText); }
+			try { datarecord.Price9 = decimal.Parse(xmlNodeRow["Price9"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price10 = decimal.Parse(xmlNodeRow["Price10"].InnerText); }
+			try { datarecord.Price10 = decimal.Parse(xmlNodeRow["Price10"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price11 = decimal.Parse(xmlNodeRow["Price11"].InnerText); }
+			try { datarecord.Price11 = decimal.Parse(xmlNodeRow["Price11"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price12 = decimal.Parse(xmlNodeRow["Price12"].InnerText); }
+			try { datarecord.Price12 = decimal.Parse(xmlNodeRow["Price12"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price13 = decimal.Parse(xmlNodeRow["Price13"].InnerText); }
+			try { datarecord.Price13 = decimal.Parse(xmlNodeRow["Price13"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price14 = decimal.Parse(xmlNodeRow["Price14"].InnerText); }
+			try { datarecord.Price14 = decimal.Parse(xmlNodeRow["Price14"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price15 = decimal.Parse(xmlNodeRow["Price15"].InnerText); }
+			try { datarecord.Price15 = decimal.Parse(xmlNodeRow["Price15"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price16 = decimal.Parse(xmlNodeRow["Price16"].InnerText); }
+			try { datarecord.Price16 = decimal.Parse(xmlNodeRow["Price16"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price17 = decimal.Parse(xmlNodeRow["Price17"].InnerText); }
+			try { datarecord.Price17 = decimal.Parse(xmlNodeRow["Price17"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price18 = decimal.Parse(xmlNodeRow["Price18"].InnerText); }
+			try { datarecord.Price18 = decimal.Parse(xmlNodeRow["Price18"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price19 = decimal.Parse(xmlNodeRow["Price19"].InnerText); }
+			try { datarecord.Price19 = decimal.Parse(xmlNodeRow["Price19"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price20 = decimal.Parse(xmlNodeRow["Price20"].InnerText); }
+			try { datarecord.Price20 = decimal.Parse(xmlNodeRow["Price20"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price21 = decimal.Parse(xmlNodeRow["Price21"].InnerText); }
+			try { datarecord.Price21 = decimal.Parse(xmlNodeRow["Price21"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price22 = decimal.Parse(xmlNodeRow["Price22"].InnerText); }
+			try { datarecord.Price22 = decimal.Parse(xmlNodeRow["Price22"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price23 = decimal.Parse(xmlNodeRow["Price23"].InnerText); }
+			try { datarecord.Price23 = decimal.Parse(xmlNodeRow["Price23"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price24 = decimal.Parse(xmlNodeRow["Price24"].InnerText); }
+			try { datarecord.Price24 = decimal.Parse(xmlNodeRow["Price24"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price25 = decimal.Parse(xmlNodeRow["Price25"].InnerText); }
+			try { datarecord.Price25 = decimal.Parse(xmlNodeRow["Price25"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price26 = decimal.Parse(xmlNodeRow["Price26"].InnerText); }
+			try { datarecord.Price26 = decimal.Parse(xmlNodeRow["Price26"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price27 = decimal.Parse(xmlNodeRow["Price27"].InnerText); }
+			try { datarecord.Price27 = decimal.Parse(xmlNodeRow["Price27"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price28 = decimal.Parse(xmlNodeRow["Price28"].InnerText); }
+			try { datarecord.Price28 = decimal.Parse(xmlNodeRow["Price28"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price29 = decimal.Parse(xmlNodeRow["Price29"].InnerText); }
+			try { datarecord.Price29 = decimal.Parse(xmlNodeRow["Price29"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price30 = decimal.Parse(xmlNodeRow["Price30"].InnerText); }
+			try { datarecord.Price30 = decimal.Parse(xmlNodeRow["Price30"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price31 = decimal.Parse(xmlNodeRow["Price31"].InnerText); }
+			try { datarecord.Price31 = decimal.Parse(xmlNodeRow["Price31"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price32 = decimal.Parse(xmlNodeRow["Price32"].InnerText); }
+			try { datarecord.Price32 = decimal.Parse(xmlNodeRow["Price32"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price33 = decimal.Parse(xmlNodeRow["Price33"].InnerText); }
+			try { datarecord.Price33 = decimal.Parse(xmlNodeRow["Price33"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price34 = decimal.Parse(xmlNodeRow["Price34"].InnerText); }
+			try { datarecord.Price34 = decimal.Parse(xmlNodeRow["Price34"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price35 = decimal.Parse(xmlNodeRow["Price35"].InnerText); }
+			try { datarecord.Price35 = decimal.Parse(xmlNodeRow["Price35"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
-			try { datarecord.Price36 = decimal.Parse(xmlNodeRow["Price36"].InnerText); }
+			try { datarecord.Price36 = decimal.Parse(xmlNodeRow["Price36"].InnerText, CultureInfo.InvariantCulture); }
 			catch { }
 			// The flag is forwarded so that a sync save keeps the last sync date.
 			SaveData(datarecord, blnSync);

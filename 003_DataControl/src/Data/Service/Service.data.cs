@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using DataControl.Contracts;
 using System.IO;
 using SQLite;
@@ -119,9 +120,9 @@ namespace DataControl.Data.Service
 			catch{}
 			try { datarecord.Description = xmlNodeRow["Description"].InnerText; }
 			catch{}
-			// decimal.Parse uses the device's current culture, so the decimal separator in the XML
-			// has to match it or the old quantity stays.
-			try { datarecord.UsedQuantity = decimal.Parse(xmlNodeRow["UsedQuantity"].InnerText); }
+			// The quantity is read with a period as the decimal separator, whatever the device
+			// culture; an unreadable quantity leaves the old one.
+			try { datarecord.UsedQuantity = decimal.Parse(xmlNodeRow["UsedQuantity"].InnerText, CultureInfo.InvariantCulture); }
 			catch{}
 			try { datarecord.tblTimeConversionGUIDs = xmlNodeRow["tblTimeConversionGUIDs"].InnerText; }
 			catch{}

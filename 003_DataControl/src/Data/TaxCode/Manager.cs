@@ -4,6 +4,7 @@ namespace DataControl.Data.TaxCode
 	using Contracts;
 
 	using System;
+	using System.Globalization;
 	using System.Collections.Generic;
 	using System.Data;
 	using System.Xml;
@@ -151,15 +152,15 @@ namespace DataControl.Data.TaxCode
 
             try
             {
-                // decimal.Parse uses the current culture. For example, "7.5" parses as 75 where
-                // the comma is the decimal separator.
-                data.TaxRate1 = decimal.Parse(xmlNodeRow["TaxRate1"].InnerText);
+                // Rates are read with a period as the decimal separator, so "7.5" is 7.5 on every
+                // device.
+                data.TaxRate1 = decimal.Parse(xmlNodeRow["TaxRate1"].InnerText, CultureInfo.InvariantCulture);
             }
             catch { };
 
             try
             {
-                data.TaxRate2 = decimal.Parse(xmlNodeRow["TaxRate2"].InnerText);
+                data.TaxRate2 = decimal.Parse(xmlNodeRow["TaxRate2"].InnerText, CultureInfo.InvariantCulture);
             }
             catch { };
 

@@ -4,6 +4,7 @@ namespace DataControl.Data.Template
 	using Contracts;
 
 	using System;
+	using System.Globalization;
 	using System.Collections.Generic;
 	using System.Data;
 	using System.Xml;
@@ -156,9 +157,9 @@ namespace DataControl.Data.Template
 
             try
             {
-                // decimal.Parse uses the current culture, so the decimal separator the sender uses
-                // must match the device.
-                data.PercentDisc = decimal.Parse(xmlNodeRow["PercentDisc"].InnerText);
+                // PercentDisc is read with a period as the decimal separator, whatever the device
+                // culture.
+                data.PercentDisc = decimal.Parse(xmlNodeRow["PercentDisc"].InnerText, CultureInfo.InvariantCulture);
             }
             catch { };
 

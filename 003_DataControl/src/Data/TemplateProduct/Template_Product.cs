@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
@@ -356,9 +357,9 @@ namespace DataControl.Data.TemplateProduct
 
             try
             {
-                // Decimal.Parse follows the current culture, so "1.5" fails on a device that uses
-                // a comma as the decimal separator, and Quantity keeps its old value.
-                objdata.Quantity = Decimal.Parse(xmlNodeRow["Quantity"].InnerText);
+                // Quantity is read with a period as the decimal separator, so "1.5" is 1.5 on
+                // every device.
+                objdata.Quantity = Decimal.Parse(xmlNodeRow["Quantity"].InnerText, CultureInfo.InvariantCulture);
             }
 
             catch
@@ -368,7 +369,7 @@ namespace DataControl.Data.TemplateProduct
 
             try
             {
-                objdata.Price = Decimal.Parse(xmlNodeRow["Price"].InnerText);
+                objdata.Price = Decimal.Parse(xmlNodeRow["Price"].InnerText, CultureInfo.InvariantCulture);
             }
 
             catch

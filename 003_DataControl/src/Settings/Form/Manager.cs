@@ -82,8 +82,9 @@ namespace DataControl.Settings.Form
             catch { }
             try { dbData.frmName = xmlNodeRow["frmName"].InnerText; }
             catch { }
-            // ParentTable is not read from the XML, so an import never changes it.
             try { dbData.tableName = xmlNodeRow["tableName"].InnerText; }
+            catch { }
+            try { dbData.ParentTable = xmlNodeRow["parentTable"].InnerText; }
             catch { }
             try { dbData.helpFile = xmlNodeRow["helpFile"].InnerText; }
             catch { }
