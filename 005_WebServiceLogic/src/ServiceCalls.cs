@@ -49,7 +49,7 @@ namespace WebServiceLogic
         public static void useAlternateURL()
         {
 
-            if (c_strURL.StartsWith(c_strURLPrimary))
+            if (c_strURL.StartsWith(c_strURLPrimary) || c_strURL.StartsWith("http://" + c_strURLPrimary))
                 c_strURL = c_strURLSecondary;
             else
                 c_strURL = c_strURLPrimary;

@@ -45,15 +45,19 @@ namespace WebServiceLogic
                 // The pull then starts from the 1/1/2005 1:00 AM default.
                 if (objConfigData[0].LastPull > System.DateTime.Parse("1/1/2004") && objConfigData[0].LastPull.ToString() != "1/1/0001 12:00:00 AM")
                 {
-                    szStartDate = objConfigData[0].LastPull.ToString();
+                    // LastPull is the end of a window, already in server time, so the shift
+                    // below, meant for the default, is taken back here.
+                    szStartDate = objConfigData[0].LastPull.AddHours(-objConfigData[0].TimeZoneDifference).ToString();
                 }
                 DateTime dtStart = DateTime.Parse(szStartDate);
                 dtStart = dtStart.AddHours(objConfigData[0].TimeZoneDifference);
-                // Example: a LastPull of 3:00 PM with a TimeZoneDifference of 2 gives 4:58 PM. The
+                // Example: a LastPull of 3:00 PM gives 2:58 PM whatever the TimeZoneDifference. The
                 // two-minute step back fetches the tail of the previous pull again, so rows
                 // stamped near its end are not missed; repeats are saved again.
                 dtStart = dtStart.AddMinutes(-2);
                 szStartDate = dtStart.ToString();
+                // A skipped pull ends where it starts, so LastPull below stays a date.
+                szEndDate = szStartDate;
                 bool blnContinue = true;
                 // The body runs at most once. GetUpdates returns either after reaching the present
                 // or after clearing blnContinue. A start within the last minute skips the pull.
@@ -83,7 +87,7 @@ namespace WebServiceLogic
                 }
             
                 // Stores the end of the last window as the pull checkpoint, as GetUpdates already
-                // did after each window.
+                // did after each window; a skipped pull stores its start.
                 objConfigData[0].LastPull = DateTime.Parse(szEndDate);
                 Manager.SaveData(objConfigData[0]);
 
@@ -358,7 +362,7 @@ namespace WebServiceLogic
                     try
                     {
                         XmlNode BASEElement = BASE.ChildNodes[count]["LastSyncDateTime"];
-                        DateTime dt = DateTime.Parse(BASE.ChildNodes[count]["CreateDateTime"].InnerText);
+                        DateTime dt = DateTime.Parse(BASE.ChildNodes[count]["LastSyncDateTime"].InnerText);
                         dt = dt.AddHours(-GlobalFunctions.TimeZoneDifference);
                         BASEElement.InnerText = dt.ToString();
                     }
@@ -1366,7 +1370,9 @@ namespace WebServiceLogic
             {
                 PushStartDate = objConfigData[0].LastPush.AddMinutes(-2);
             }
-            PushStartDate = PushStartDate.AddHours(objConfigData[0].TimeZoneDifference);
+            // LastPush is kept in device time; the start takes the shift of the end below and of
+            // the stamps that DataControl sets on local changes.
+            PushStartDate = PushStartDate.AddHours(-objConfigData[0].TimeZoneDifference);
             bool blnSuccessful;
 
             try
@@ -1527,7 +1533,7 @@ namespace WebServiceLogic
                 }
 
                 // Stored only after every table was sent.
-                objConfigData[0].LastPush = PushEndDate.AddHours(GlobalFunctions.TimeZoneDifference);
+                objConfigData[0].LastPush = PushEndDate;
                 DataControl.Settings.Config.Manager.SaveData(objConfigData[0]);
 
                 blnSuccessful = true;

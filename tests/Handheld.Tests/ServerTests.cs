@@ -59,6 +59,45 @@ namespace Handheld.Tests
         }
 
         [Fact]
+        public void SyncNowAgainSendsAndBringsWhatChangedSinceTheLastSyncAcrossATimeZone()
+        {
+            // A pull that ended in the future (as when a server echoes the requested end) leaves
+            // nothing to pull, and the sync still ends well.
+            var conf = Config.Manager.GetDatas()[0];
+            conf.LastPull = DateTime.Now.AddMinutes(5);
+            Config.Manager.SaveData(conf);
+            WebServiceLogic.Synchronize.SyncNow("test");
+
+            try
+            {
+                conf = Config.Manager.GetDatas()[0];
+                conf.TimeZoneDifference = 2;
+                conf.LastPull = DateTime.Now.AddMinutes(-1);
+                Config.Manager.SaveData(conf);
+                DataControl.GlobalFunctions.TimeZoneDifference = 2;
+                var inv = SaveInvoice("Zone Rep", 5m);
+                string name = "Zone " + Guid.NewGuid().ToString("N");
+                DataSet ds = DataControl.Data.Customer.Manager.GetDS("GUIDs", "none", "");
+                DataRow dr = ds.Tables[0].NewRow();
+                dr["Name"] = name;
+                ds.Tables[0].Rows.Add(dr);
+                Assert.Equal("", BusinessLogicCustom.BusinessLogic.UpdateDS("h_CustomerDetail", "", "", ref ds));
+
+                WebServiceLogic.Synchronize.SyncNow("test");
+
+                Assert.Contains(c_server.Rows("SyncTblInvoices"), r => r["GUIDs"] == inv.GUIDs);
+                Assert.Single(DataControl.Data.Customer.Manager.GetDatas("Name", name, ""));
+            }
+            finally
+            {
+                conf = Config.Manager.GetDatas()[0];
+                conf.TimeZoneDifference = 0;
+                Config.Manager.SaveData(conf);
+                DataControl.GlobalFunctions.TimeZoneDifference = 0;
+            }
+        }
+
+        [Fact]
         public void CommSettingsLoadARegisteredLocationOnly()
         {
             string hhCode = BusinessLogicStand.BusinessLogic.AssignHHCode();
