@@ -16,8 +16,7 @@ namespace BusinessLogicCustom
         {
             // Delegates to a fresh base instance rather than base.getDS, so no state of this
             // object is seen.
-            BusinessLogicStand.BusinessLogic BLCreator = new BusinessLogicStand.BusinessLogic();
-            return BLCreator.getDS(p_strXML); 
+            return new BusinessLogicStand.BusinessLogic().getDS(p_strXML);
         }
 
         public static string UpdateDS(string p_strFormName, string p_strParentGUIDs, string p_strXML, ref DataSet p_ds)
