@@ -40,11 +40,6 @@ namespace TrakkerAndroid
             ImageButton btnCustomer = FindViewById<ImageButton>(Resource.Id.main_btnCustomers);
             btnCustomer.Click += HandleClickbtnCustomer;
 
-            TextView lblCustomers = FindViewById<TextView>(Resource.Id.main_lblCustomers);
-            TableLayout tlStats = new TableLayout(this);
-            TableRow tr1 = new TableRow(this);
-            Button optMaintenance = new Button(this);
-
             // Only the first stored settings row is used; an empty store gives a blank Data whose
             // UserName is checked below.
             IList<DataControl.Settings.Config.Data> oSettings = DataControl.Settings.Config.Manager.GetDatas();

@@ -74,7 +74,7 @@ namespace TrakkerAndroid
 
             // header row...
             // grid row...
-            TableLayout tlStats = new TableLayout(this);
+            TableLayout tlGrid = new TableLayout(this);
             // Loads every row of the grid's table. The first FormGridSettings field becomes a
             // tappable button, and the rest become text columns in settings-row order.
             DataSet oData = BusinessLogicCustom.BusinessLogic.retrieveDatabaseDS(oFormGrid.Tables[0].Rows[0]["tableName"].ToString());
@@ -102,9 +102,9 @@ namespace TrakkerAndroid
                     txtTemp.Text = oData.Tables[0].Rows[i][strTemp].ToString();
                     tr.AddView(txtTemp);
                 }
-                tlStats.AddView(tr);
+                tlGrid.AddView(tr);
             }
-            sv.AddView(tlStats);
+            sv.AddView(tlGrid);
         }
 
         /// <summary>
