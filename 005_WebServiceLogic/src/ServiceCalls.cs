@@ -136,8 +136,7 @@ namespace WebServiceLogic
                 c_strURL = "http://" + c_strURL;
             ws.Url = c_strURL + ":" + c_lngSyncWSPort + "/" + c_strSyncWSName;
             ws.Timeout = 20000;
-            string result = ws.getXML(strRequestXML);
-            return result;
+            return ws.getXML(strRequestXML);
 
         }
 
@@ -166,8 +165,7 @@ namespace WebServiceLogic
                 c_strURL = "http://" + c_strURL;
             ws.Url = c_strURL + ":" + c_lngSyncWSPort + "/" + c_strSyncWSName;
             ws.Timeout = 20000;
-            string result = ws.sendXML(strXML);
-            return result;
+            return ws.sendXML(strXML);
 
         }
 

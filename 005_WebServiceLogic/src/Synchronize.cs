@@ -203,8 +203,7 @@ namespace WebServiceLogic
                         {
                             // With no EndTime element, the indexer yields null and the access
                             // throws. The catch keeps the requested end.
-                            string strEndDate1 = xmlDoc.GetElementsByTagName("EndTime")[0].InnerText;
-                            strEndDate2 = strEndDate1;
+                            strEndDate2 = xmlDoc.GetElementsByTagName("EndTime")[0].InnerText;
                         }
                         catch
                         { }
