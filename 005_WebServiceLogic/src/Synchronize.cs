@@ -160,7 +160,7 @@ namespace WebServiceLogic
                     {
                         strEndDate = System.DateTime.Parse(strStartDate).AddSeconds(intCurrentStartingIncrement).ToString();
                     }
-                    string strEndDate2 = strEndDate;
+                    string strServerEndDate = strEndDate;
                     try
                     {
                         XmlDocument xmlDoc = new System.Xml.XmlDocument();
@@ -203,7 +203,7 @@ namespace WebServiceLogic
                         {
                             // With no EndTime element, the indexer yields null and the access
                             // throws. The catch keeps the requested end.
-                            strEndDate2 = xmlDoc.GetElementsByTagName("EndTime")[0].InnerText;
+                            strServerEndDate = xmlDoc.GetElementsByTagName("EndTime")[0].InnerText;
                         }
                         catch
                         { }
@@ -261,9 +261,9 @@ namespace WebServiceLogic
                         // DateTime comparison ignores formatting differences. Adopting the
                         // server's end and clearing both flags stops this loop and the loop in
                         // SyncNow, so the rest of the span waits for the next SyncNow.
-                        if (DateTime.Parse(strEndDate2) != DateTime.Parse(strEndDate))
+                        if (DateTime.Parse(strServerEndDate) != DateTime.Parse(strEndDate))
                         {
-                            strEndDate = strEndDate2;
+                            strEndDate = strServerEndDate;
                             blnContinue1 = false;
                             blnContinue = false;
                         }
