@@ -504,7 +504,7 @@ namespace BusinessLogicStand.Invoice
                     // ToQuantity of -1 means no upper limit and is treated as int.MaxValue.
                     if (toQty == -1)
                     {
-                        toQty = 2147483647;
+                        toQty = int.MaxValue;
                     }
                     if (p_decQty >= fromQty && p_decQty <= toQty)
                     {
