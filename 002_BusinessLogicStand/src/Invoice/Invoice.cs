@@ -888,8 +888,7 @@ namespace BusinessLogicStand.Invoice
         public static ArrayList getProductGUIDs()
         {
 
-            ArrayList colKeys = new ArrayList(c_hshProducts.Keys);
-            return colKeys;
+            return new ArrayList(c_hshProducts.Keys);
         }
 
           
