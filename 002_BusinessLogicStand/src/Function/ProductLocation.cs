@@ -35,19 +35,19 @@ namespace BusinessLogicStand.Function
             {
                 throw new Exception("HTS73: Error getting SingleProductLocation. " + ex.Message);
             }
-            decimal db = 0;
+            decimal qtyInTruck = 0;
             try
             {
                 // If reading the current quantity fails, the count restarts from zero.
-                db = productLocation.QtyInTruck;
+                qtyInTruck = productLocation.QtyInTruck;
             }
             catch
             {
-                db = 0;
+                qtyInTruck = 0;
             }
             try
             {
-                productLocation.QtyInTruck = (db + QtyToAdd);
+                productLocation.QtyInTruck = (qtyInTruck + QtyToAdd);
             }
             catch (Exception ex)
             {

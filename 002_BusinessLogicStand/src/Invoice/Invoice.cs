@@ -308,14 +308,14 @@ namespace BusinessLogicStand.Invoice
         /// </summary>
         public static void AddProduct(string ProductGUIDs, string CabinetGUIDs, string qty, string priceEach)
         {
-            decimal lngQty = 0;
+            decimal decQty = 0;
             try
             {
-                lngQty = decimal.Parse(qty);
+                decQty = decimal.Parse(qty);
             }
             catch
             {
-                lngQty = 0;
+                decQty = 0;
             }
 
             decimal decP = 0;
@@ -328,7 +328,7 @@ namespace BusinessLogicStand.Invoice
                 decP = 0;
             }
 
-            AddProduct(ProductGUIDs, CabinetGUIDs, lngQty, decP);
+            AddProduct(ProductGUIDs, CabinetGUIDs, decQty, decP);
         }
 
         /// <summary>
@@ -352,18 +352,18 @@ namespace BusinessLogicStand.Invoice
             }
             else
             {
-                decimal intProdQty = 0;
+                decimal decProdQty = 0;
                 try
                 {
-                    intProdQty = decimal.Parse(c_hshProductCabinet[ProductGUIDs.Trim() + CabinetGUIDs.Trim()].ToString());
+                    decProdQty = decimal.Parse(c_hshProductCabinet[ProductGUIDs.Trim() + CabinetGUIDs.Trim()].ToString());
                 }
                 catch
                 {
-                    intProdQty = 0;
+                    decProdQty = 0;
                 }
-                intProdQty = intProdQty + qty;
+                decProdQty = decProdQty + qty;
 
-                if (intProdQty == 0)
+                if (decProdQty == 0)
                 {
                     try
                     {
@@ -375,7 +375,7 @@ namespace BusinessLogicStand.Invoice
                 }
                 else
                 {
-                    c_hshProductCabinet[ProductGUIDs.Trim() + CabinetGUIDs.Trim()] = intProdQty;
+                    c_hshProductCabinet[ProductGUIDs.Trim() + CabinetGUIDs.Trim()] = decProdQty;
                 }
             }
 
@@ -385,18 +385,18 @@ namespace BusinessLogicStand.Invoice
             }
             else
             {
-                decimal intProdQty = 0;
+                decimal decProdQty = 0;
                 try
                 {
-                    intProdQty = decimal.Parse(c_hshProducts[ProductGUIDs].ToString());
+                    decProdQty = decimal.Parse(c_hshProducts[ProductGUIDs].ToString());
                 }
                 catch
                 {
-                    intProdQty = 0;
+                    decProdQty = 0;
                 }
-                intProdQty = intProdQty + qty;
+                decProdQty = decProdQty + qty;
 
-                if (intProdQty == 0)
+                if (decProdQty == 0)
                 {
                     try
                     {
@@ -408,7 +408,7 @@ namespace BusinessLogicStand.Invoice
                 }
                 else
                 {
-                    c_hshProducts[ProductGUIDs] = intProdQty;
+                    c_hshProducts[ProductGUIDs] = decProdQty;
                 }
             }
         }

@@ -33,7 +33,7 @@ namespace BusinessLogicStand.Invoice
                 // Does the date already exists?
                 wizardLabor = DataControl.Data.TempWizardLaborCalc.Manager.GetDatas(
                     "TechName", timeClocks[i].CreateUser, "");
-                DataControl.Data.TempWizardLaborCalc.Data d3 = null;
+                DataControl.Data.TempWizardLaborCalc.Data dayLabor = null;
 
                 for (int j = 0; j < wizardLabor.Count; j++)
                 {
@@ -44,19 +44,19 @@ namespace BusinessLogicStand.Invoice
                     if (startDate.ToShortDateString() == 
                         timeClocks[i].CreateDateTime.ToShortDateString())
                     {
-                        d3 = wizardLabor[j];
+                        dayLabor = wizardLabor[j];
                         j = wizardLabor.Count + 1; // break out of for
                     }
 
                 }
-                if (d3 == null)
+                if (dayLabor == null)
                 {
                     // Create it
-                    d3 = new DataControl.Data.TempWizardLaborCalc.Data();
-                    d3.Date = timeClocks[i].CreateDateTime;
-                    d3.TechName = timeClocks[i].CreateUser;
-                    d3.BillTravel = laborRule[0].BillTravelTime;
-                    d3.Manual = false;
+                    dayLabor = new DataControl.Data.TempWizardLaborCalc.Data();
+                    dayLabor.Date = timeClocks[i].CreateDateTime;
+                    dayLabor.TechName = timeClocks[i].CreateUser;
+                    dayLabor.BillTravel = laborRule[0].BillTravelTime;
+                    dayLabor.Manual = false;
                 }
 
                 // A clock with no stop time is still at its pre-1970 value (running, as
@@ -72,15 +72,15 @@ namespace BusinessLogicStand.Invoice
                 // save the day row but add no time. A null Notes throws.
                 if (timeClocks[i].Notes.IndexOf("Start Travel Time") > -1)
                 {
-                    d3.TravelTime = d3.TravelTime + decimal.Parse(d.ToString());
+                    dayLabor.TravelTime = dayLabor.TravelTime + decimal.Parse(d.ToString());
                 }
                 else if (timeClocks[i].Notes.IndexOf("Starting Appointment") > -1 || 
                     timeClocks[i].Notes.IndexOf("Resuming Appointment") > -1 )
                 {
-                    d3.SiteTime = d3.SiteTime + decimal.Parse(d.ToString());
+                    dayLabor.SiteTime = dayLabor.SiteTime + decimal.Parse(d.ToString());
                 }
 
-                DataControl.Data.TempWizardLaborCalc.Manager.SaveData(d3);
+                DataControl.Data.TempWizardLaborCalc.Manager.SaveData(dayLabor);
             }
 
             wizardLabor = DataControl.Data.TempWizardLaborCalc.Manager.GetDatas();
