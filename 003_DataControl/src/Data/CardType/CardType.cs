@@ -153,10 +153,9 @@ namespace DataControl.Data.CardType
 
             if (blnSync)
             {
-                BusinessEntityBase newrec = dataItem as BusinessEntityBase;
                 // When sync dates say the incoming row should not win, the item is returned
                 // without being written.
-                if (CommonFunctions.CompareSyncDates(newrec, xmlNodeRow) == false)
+                if (CommonFunctions.CompareSyncDates(dataItem, xmlNodeRow) == false)
                 {
                     return dataItem;
                 }

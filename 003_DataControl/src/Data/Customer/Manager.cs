@@ -104,7 +104,7 @@ namespace DataControl.Data.Customer
 
             // During sync, the row is left unchanged when CommonFunctions.CompareSyncDates returns
             // false. The unsaved instance is still returned, and for a new GUID it has id 0.
-            if (blnSync) if (!CommonFunctions.CompareSyncDates((BusinessEntityBase)dataret, xmlNodeRow)) return dataret;
+            if (blnSync) if (!CommonFunctions.CompareSyncDates(dataret, xmlNodeRow)) return dataret;
 
             dataret.GUIDs = xmlNodeRow["GUIDs"].InnerText;
             // Each field is read separately. A missing element or a value that fails to parse

@@ -86,8 +86,7 @@ namespace DataControl.Data.CustomerProductsDoNotSell
 			// With sync on, a newer local pair is kept and returned without saving.
 			if (blnSync) 
 			{
-				BusinessEntityBase item = (BusinessEntityBase)dataret;	
-				if (!CommonFunctions.CompareSyncDates(item, xmlNodeRow))
+				if (!CommonFunctions.CompareSyncDates(dataret, xmlNodeRow))
 					return dataret;
 			} 
 			

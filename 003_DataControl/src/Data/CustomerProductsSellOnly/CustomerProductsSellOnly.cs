@@ -137,10 +137,9 @@ namespace DataControl.Data.CustomerProductsSellOnly
 
             if (blnSync)
             {
-                BusinessEntityBase be = data;
                 // During sync, when the incoming row is not accepted by CompareSyncDates, the
                 // local record is returned unchanged and nothing is written.
-                if (!CommonFunctions.CompareSyncDates(be, xmlNodeRow))
+                if (!CommonFunctions.CompareSyncDates(data, xmlNodeRow))
                 {
                     return data;
                 }

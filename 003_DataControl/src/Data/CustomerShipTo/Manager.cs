@@ -66,7 +66,7 @@ namespace DataControl.Data.CustomerShipTo
                 dataret = datarets[0];
             }
 
-            if (blnSync) if (!CommonFunctions.CompareSyncDates((BusinessEntityBase)dataret, xmlNodeRow)) return dataret;
+            if (blnSync) if (!CommonFunctions.CompareSyncDates(dataret, xmlNodeRow)) return dataret;
 
             dataret.GUIDs = xmlNodeRow["GUIDs"].InnerText;
             try

@@ -100,8 +100,7 @@ namespace DataControl.Data.CustomerShipToCabinet
             // it is and returns it unsaved.
             if (blnSync)
             {
-                BusinessEntityBase bfEntity = item;
-                if (DataControl.Contracts.CommonFunctions.CompareSyncDates(bfEntity, xmlNodeRow) == false)
+                if (DataControl.Contracts.CommonFunctions.CompareSyncDates(item, xmlNodeRow) == false)
                     return item;
             }
 

@@ -86,8 +86,7 @@ namespace DataControl.Data.CustomerStatus
             // that the incoming row is not to be applied.
             if (blnSync)
             {
-                DataControl.Contracts.BusinessEntityBase beb = dbDataSave;
-                if (!DataControl.Contracts.CommonFunctions.CompareSyncDates(beb, xmlNodeRow))
+                if (!DataControl.Contracts.CommonFunctions.CompareSyncDates(dbDataSave, xmlNodeRow))
                     return dbDataSave;
             }
 

@@ -92,8 +92,7 @@ namespace DataControl.Data.GeoTracking
             // the incoming row.
             if (blnSync)
             {
-                DataControl.Contracts.BusinessEntityBase beb = dbDataSave;
-                if (!DataControl.Contracts.CommonFunctions.CompareSyncDates(beb, xmlNodeRow))
+                if (!DataControl.Contracts.CommonFunctions.CompareSyncDates(dbDataSave, xmlNodeRow))
                     return dbDataSave;
             }
 

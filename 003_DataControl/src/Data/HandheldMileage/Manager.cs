@@ -111,10 +111,8 @@ namespace DataControl.Data.HandheldMileage
 			// During sync an existing row that is not older than the XML is returned untouched,
 			// with nothing saved.
 			if (blnSync) {
-				BusinessEntityBase de = (BusinessEntityBase) data;
-				
 				// if sql record change date <=  xml changedate, don't change anything, exit!
-				if (!CommonFunctions.CompareSyncDates(de, xmlNodeRow)) {
+				if (!CommonFunctions.CompareSyncDates(data, xmlNodeRow)) {
 					return data; // don't go any further as record is up-to-date
 				}
 			}

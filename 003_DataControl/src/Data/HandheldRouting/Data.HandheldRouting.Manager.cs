@@ -101,8 +101,7 @@ namespace DataControl.Data.HandheldRouting
             // saved.
             if (blnSync)
             {
-                BusinessEntityBase bfEntity = item;
-                if (DataControl.Contracts.CommonFunctions.CompareSyncDates(bfEntity, xmlNodeRow) == false)
+                if (DataControl.Contracts.CommonFunctions.CompareSyncDates(item, xmlNodeRow) == false)
                     return item;
             }
 

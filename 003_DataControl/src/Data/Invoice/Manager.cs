@@ -163,8 +163,7 @@ namespace DataControl.Data.Invoice
             // partly overwrites the stored invoice.
             if (blnSync)
             {
-                Contracts.BusinessEntityBase bData = (Contracts.BusinessEntityBase)data;
-                if (!Contracts.CommonFunctions.CompareSyncDates(bData, xmlNodeRow))
+                if (!Contracts.CommonFunctions.CompareSyncDates(data, xmlNodeRow))
                     return data;
             }
 

@@ -93,8 +93,7 @@ namespace DataControl.Data.InvoiceCabinet
 			// is not saved. A new record has default dates, so it always passes this check.
 			if (blnSync) 
 			{
-				BusinessEntityBase item = (BusinessEntityBase)dataret;	
-				if (!CommonFunctions.CompareSyncDates(item, xmlNodeRow))
+				if (!CommonFunctions.CompareSyncDates(dataret, xmlNodeRow))
 					return dataret;
 			} 
 			

@@ -92,8 +92,7 @@ namespace DataControl.Data.InvoiceCabinetProduct
 			// a save.
 			if (blnSync) 
 			{
-				BusinessEntityBase item = (BusinessEntityBase)dataret;	
-				if (!CommonFunctions.CompareSyncDates(item, xmlNodeRow))
+				if (!CommonFunctions.CompareSyncDates(dataret, xmlNodeRow))
 					return dataret;
 			} 
 			

@@ -116,10 +116,8 @@ namespace DataControl.Data.InvoicePayment
 			// During sync nothing changes unless the XML row is newer than the stored one, and the
 			// stored record is returned as is.
 			if (blnSync) {
-				BusinessEntityBase de = (BusinessEntityBase) data;
-				
 				// if sql record change date <=  xml changedate, don't change anything, exit!
-				if (!CommonFunctions.CompareSyncDates(de, xmlNodeRow)) {
+				if (!CommonFunctions.CompareSyncDates(data, xmlNodeRow)) {
 					return data; // don't go any further as record is up-to-date
 				}
 			}

@@ -142,10 +142,8 @@ namespace DataControl.Data.LaborWizardRules
 			// During sync an existing rule that is not older than the XML is returned unchanged,
 			// without saving.
 			if (blnSync) {
-				BusinessEntityBase de = (BusinessEntityBase) data;
-				
 				// if sql record change date <=  xml changedate, don't change anything, exit!
-				if (!CommonFunctions.CompareSyncDates(de, xmlNodeRow)) {
+				if (!CommonFunctions.CompareSyncDates(data, xmlNodeRow)) {
 					return data; // don't go any further as record is up-to-date
 				}
 			}

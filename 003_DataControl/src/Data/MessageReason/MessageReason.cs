@@ -129,9 +129,8 @@ namespace DataControl.Data.MessageReason
 
             if (blnSync)
             {
-                BusinessEntityBase be = data;
                 // A stale incoming row ends the save early and returns the local record unchanged.
-                if (!CommonFunctions.CompareSyncDates(be, xmlNodeRow))
+                if (!CommonFunctions.CompareSyncDates(data, xmlNodeRow))
                 {
                     return data;
                 }

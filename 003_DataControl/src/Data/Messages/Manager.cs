@@ -106,8 +106,7 @@ namespace DataControl.Data.Messages
             // CompareSyncDates rejects it as not newer.
             if (blnSync)
             {
-                Contracts.BusinessEntityBase bData = (Contracts.BusinessEntityBase)data;
-                if (!Contracts.CommonFunctions.CompareSyncDates(bData, xmlNodeRow))
+                if (!Contracts.CommonFunctions.CompareSyncDates(data, xmlNodeRow))
                     return data;
             }
 

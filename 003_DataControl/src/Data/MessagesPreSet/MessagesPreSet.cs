@@ -134,9 +134,8 @@ namespace DataControl.Data.MessagesPreSet
 
             if (blnSync)
             {
-                BusinessEntityBase newrec = dataItem as BusinessEntityBase;
                 // If the sync dates favour the stored row, it is returned unwritten.
-                if (CommonFunctions.CompareSyncDates(newrec, xmlNodeRow) == false)
+                if (CommonFunctions.CompareSyncDates(dataItem, xmlNodeRow) == false)
                 {
                     return dataItem;
                 }

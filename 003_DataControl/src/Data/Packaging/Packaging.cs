@@ -143,10 +143,9 @@ namespace DataControl.Data.Packaging
 
             if (blnSync)
             {
-                BusinessEntityBase newrec = dataItem as BusinessEntityBase;
                 // A false result from CompareSyncDates leaves the stored row as it is and skips
                 // the save.
-                if (CommonFunctions.CompareSyncDates(newrec, xmlNodeRow) == false)
+                if (CommonFunctions.CompareSyncDates(dataItem, xmlNodeRow) == false)
                 {
                     return dataItem;
                 }

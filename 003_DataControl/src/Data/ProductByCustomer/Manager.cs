@@ -88,8 +88,7 @@ namespace DataControl.Data.ProductByCustomer
             // the incoming row.
             if (blnSync)
             {
-                DataControl.Contracts.BusinessEntityBase beb = dbDataSave;
-                if (!DataControl.Contracts.CommonFunctions.CompareSyncDates(beb, xmlNodeRow))
+                if (!DataControl.Contracts.CommonFunctions.CompareSyncDates(dbDataSave, xmlNodeRow))
                     return dbDataSave;
             }
 

@@ -90,8 +90,7 @@ namespace DataControl.Data.ProductByCustomerPrice
             // the incoming row.
             if (blnSync)
             {
-                DataControl.Contracts.BusinessEntityBase beb = dbDataSave;
-                if (!DataControl.Contracts.CommonFunctions.CompareSyncDates(beb, xmlNodeRow))
+                if (!DataControl.Contracts.CommonFunctions.CompareSyncDates(dbDataSave, xmlNodeRow))
                     return dbDataSave;
             }
 

@@ -101,8 +101,7 @@ namespace DataControl.Data.ProductGroup
 			// nothing is written.
 			if (blnSync)
 			{
-				var sync = item;
-				if (!CommonFunctions.CompareSyncDates(sync, xmlNodeRow))
+				if (!CommonFunctions.CompareSyncDates(item, xmlNodeRow))
 				{
 					return item;
 				}

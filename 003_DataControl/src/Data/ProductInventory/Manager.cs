@@ -98,8 +98,7 @@ namespace DataControl.Data.ProductInventory
 			// is returned and nothing is saved.
 			if (blnSync)
 			{
-				var sync = item;
-				if (!CommonFunctions.CompareSyncDates(sync, xmlNodeRow))
+				if (!CommonFunctions.CompareSyncDates(item, xmlNodeRow))
 				{
 					return item;
 				}

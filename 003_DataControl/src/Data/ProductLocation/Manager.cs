@@ -95,8 +95,7 @@ namespace DataControl.Data.ProductLocation
 			// If the sync date check rejects the row, the item is returned unsaved.
 			if (blnSync)
 			{
-				var sync = item;
-				if (!CommonFunctions.CompareSyncDates(sync, xmlNodeRow))
+				if (!CommonFunctions.CompareSyncDates(item, xmlNodeRow))
 				{
 					return item;
 				}

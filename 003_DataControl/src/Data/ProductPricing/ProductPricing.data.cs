@@ -239,10 +239,9 @@ namespace DataControl.Data.ProductPricing
 			}
 			if (blnSync)
 			{
-				BusinessEntityBase besyncdate = datarecord;
 				// During sync, a row that CompareSyncDates rejects is returned as stored and is
 				// not saved.
-				if (!CommonFunctions.CompareSyncDates(besyncdate, xmlNodeRow)) return datarecord;
+				if (!CommonFunctions.CompareSyncDates(datarecord, xmlNodeRow)) return datarecord;
 			}
 			// A missing GUIDs element has already thrown at the lookup above, because that read is
 			// not inside a try.

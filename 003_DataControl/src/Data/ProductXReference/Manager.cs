@@ -95,10 +95,9 @@ namespace DataControl.Data.ProductXReference
             }
             if (blnSync)
             {
-                BusinessEntityBase b = data;
                 // During sync an incoming row that CompareSyncDates rejects leaves the stored
                 // record untouched. The unsaved local copy is returned.
-                if (!CommonFunctions.CompareSyncDates(b, xmlNodeRow))
+                if (!CommonFunctions.CompareSyncDates(data, xmlNodeRow))
                 {
                     return data;
                 }

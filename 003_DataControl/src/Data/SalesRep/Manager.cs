@@ -86,9 +86,8 @@ namespace DataControl.Data.SalesRep
             }
             if (blnSync)
             {
-                BusinessEntityBase b = data;
                 // A row that is not accepted as newer leaves the stored record as it was.
-                if (!CommonFunctions.CompareSyncDates(b, xmlNodeRow))
+                if (!CommonFunctions.CompareSyncDates(data, xmlNodeRow))
                 {
                     return data;
                 }

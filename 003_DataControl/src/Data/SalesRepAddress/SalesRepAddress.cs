@@ -139,10 +139,9 @@ namespace DataControl.Data.SalesRepAddress
 
             if (blnSync)
             {
-                BusinessEntityBase be = data;
                 // Skips the update when the incoming row is not accepted by CompareSyncDates,
                 // avoiding overwriting local data with older data.
-                if (!CommonFunctions.CompareSyncDates(be, xmlNodeRow))
+                if (!CommonFunctions.CompareSyncDates(data, xmlNodeRow))
                 {
                     return data;
                 }

@@ -92,10 +92,9 @@ namespace DataControl.Data.Service
 			}
 			if (blnSync)
 			{
-				BusinessEntityBase besyncdate = datarecord;
 				// When syncing, the incoming row is applied only if CompareSyncDates accepts it;
 				// otherwise the stored record is returned unchanged and nothing is written.
-				if (!CommonFunctions.CompareSyncDates(besyncdate, xmlNodeRow)) return datarecord;
+				if (!CommonFunctions.CompareSyncDates(datarecord, xmlNodeRow)) return datarecord;
 			}
 			// GUIDs is read outside any try, so a row without a GUIDs element has already thrown
 			// in the lookup above.

@@ -92,9 +92,8 @@ namespace DataControl.Data.TaxCode
             }
             if (blnSync)
             {
-                BusinessEntityBase b = data;
                 // Incoming rows that CompareSyncDates rejects are not applied.
-                if (!CommonFunctions.CompareSyncDates(b, xmlNodeRow))
+                if (!CommonFunctions.CompareSyncDates(data, xmlNodeRow))
                 {
                     return data;
                 }

@@ -98,8 +98,7 @@ namespace DataControl.Data.TypeCode
             // written.
             if (blnSync)
             {
-                BusinessEntityBase newrec = dataItem as BusinessEntityBase;
-                if (CommonFunctions.CompareSyncDates(newrec, xmlNodeRow) == false)
+                if (CommonFunctions.CompareSyncDates(dataItem, xmlNodeRow) == false)
                 {
                     return dataItem;
                 }
