@@ -42,7 +42,7 @@ namespace DataControl.Data.Customer
         {
             get
             {
-                //This is the actual Database file that will be fileCreated and 
+                //This is the actual Database file that will be created and 
                 //insert, update, and retrieve statements will be run against
                 var dbName = "CustomerDB.db3";
 

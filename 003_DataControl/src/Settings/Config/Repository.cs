@@ -47,7 +47,7 @@ namespace DataControl.Settings.Config
         {
             get
             {
-                //This is the actual Database file that will be fileCreated and 
+                //This is the actual Database file that will be created and 
                 //insert, update, and retrieve statements will be run against
                 var dbName = "ConfigDB.db3";
 
