@@ -11,10 +11,10 @@ namespace DataControl.Settings.Config
 
         public static DataSet GetDS(string strField, string strValue, string strOrderBy)
         {
-            string[] dtFields = new string[] { strField };
-            string[] dtValue = new string[] { strValue };
+            string[] strFields = new string[] { strField };
+            string[] strValues = new string[] { strValue };
 
-            return GetDS(dtFields, dtValue, strOrderBy);
+            return GetDS(strFields, strValues, strOrderBy);
         }
         /// <summary>
         /// An empty array or an empty first field returns every row, and the order is ignored in
@@ -22,45 +22,45 @@ namespace DataControl.Settings.Config
         /// </summary>
         public static DataSet GetDS(string[] strField, string[] strValue, string strOrderBy)
         {
-            IList<Data> dt = null;
+            IList<Data> datarets = null;
 
             // An empty strField array lists all rows; a null array throws.
             if (strField.Length < 1 || strField[0] == "")
             {
-                dt = GetDatas();
+                datarets = GetDatas();
             }
             else
             {
-                dt = GetDatas(strField, strValue, strOrderBy);
+                datarets = GetDatas(strField, strValue, strOrderBy);
             }
 
             // Data.DS builds a fresh DataSet on each call, so the returned sets are never shared.
             DataSet retDS = Data.DS;
 
-            for (int q = 0; q < dt.Count; q++)
+            for (int q = 0; q < datarets.Count; q++)
             {
                 DataRow dr = retDS.Tables[0].NewRow();
 
                 // Audit fields, Inactive, Notes and HHCode are not copied, so those columns stay
                 // DBNull in config listings.
-                dr["id"] = dt[q].id;
-                dr["GUIDs"] = dt[q].GUIDs;
-                dr["UserName"] = dt[q].UserName;
-                dr["Password"] = dt[q].Password;
-                dr["LocationName"] = dt[q].LocationName;
+                dr["id"] = datarets[q].id;
+                dr["GUIDs"] = datarets[q].GUIDs;
+                dr["UserName"] = datarets[q].UserName;
+                dr["Password"] = datarets[q].Password;
+                dr["LocationName"] = datarets[q].LocationName;
                 // The property CompanyGUID fills the column "CompanyGUIDs".
-                dr["CompanyGUIDs"] = dt[q].CompanyGUID;
-                dr["CompanyCode"] = dt[q].CompanyCode;
-                dr["LocationCode"] = dt[q].LocationCode;
-                dr["URLMain"] = dt[q].URLMain;
-                dr["URLSecondary"] = dt[q].URLSecondary;
-                dr["BLWSName"] = dt[q].BLWSName;
-                dr["BLWSPort"] = dt[q].BLWSPort;
-                dr["SyncWSName"] = dt[q].SyncWSName;
-                dr["SyncWSPort"] = dt[q].SyncWSPort;
-                dr["LastPush"] = dt[q].LastPush;
-                dr["LastPull"] = dt[q].LastPull;
-                dr["TimeZoneDifference"] = dt[q].TimeZoneDifference;
+                dr["CompanyGUIDs"] = datarets[q].CompanyGUID;
+                dr["CompanyCode"] = datarets[q].CompanyCode;
+                dr["LocationCode"] = datarets[q].LocationCode;
+                dr["URLMain"] = datarets[q].URLMain;
+                dr["URLSecondary"] = datarets[q].URLSecondary;
+                dr["BLWSName"] = datarets[q].BLWSName;
+                dr["BLWSPort"] = datarets[q].BLWSPort;
+                dr["SyncWSName"] = datarets[q].SyncWSName;
+                dr["SyncWSPort"] = datarets[q].SyncWSPort;
+                dr["LastPush"] = datarets[q].LastPush;
+                dr["LastPull"] = datarets[q].LastPull;
+                dr["TimeZoneDifference"] = datarets[q].TimeZoneDifference;
                 
                 retDS.Tables[0].Rows.Add(dr);
             }
