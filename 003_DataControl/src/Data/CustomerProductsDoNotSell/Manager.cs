@@ -96,61 +96,61 @@ namespace DataControl.Data.CustomerProductsDoNotSell
 			
 			try
 			{
-				dataret.CreateDateTime = DateTime.Parse(xmlNodeRow["CreateDateTime"].InnerText.ToString());
+				dataret.CreateDateTime = DateTime.Parse(xmlNodeRow["CreateDateTime"].InnerText);
 			}
 			catch
 			{
 			}
 			try 
 			{
-				dataret.CreateUser = xmlNodeRow["CreateUser"].InnerText.ToString();
+				dataret.CreateUser = xmlNodeRow["CreateUser"].InnerText;
 			}
 			catch 
 			{}
 
 			try 
 			{
-				dataret.CreateMachine = xmlNodeRow["CreateMachine"].InnerText.ToString();
+				dataret.CreateMachine = xmlNodeRow["CreateMachine"].InnerText;
 			}
 			catch 
 			{}
 
 			try 
 			{
-				dataret.ChangeDateTime = DateTime.Parse(xmlNodeRow["ChangeDateTime"].InnerText.ToString());
+				dataret.ChangeDateTime = DateTime.Parse(xmlNodeRow["ChangeDateTime"].InnerText);
 			}
 			catch 
 			{}
 
 			try 
 			{
-				dataret.ChangeUser =xmlNodeRow["ChangeUser"].InnerText.ToString();
+				dataret.ChangeUser =xmlNodeRow["ChangeUser"].InnerText;
 			}
 			catch 
 			{}
 
 			try 
 			{
-				dataret.ChangeMachine =xmlNodeRow["ChangeMachine"].InnerText.ToString();
+				dataret.ChangeMachine =xmlNodeRow["ChangeMachine"].InnerText;
 			}
 			catch 
 			{}
 			
 			try 
 			{
-				dataret.Inactive =int.Parse(xmlNodeRow["Inactive"].InnerText.ToString());
+				dataret.Inactive =int.Parse(xmlNodeRow["Inactive"].InnerText);
 			}
 			catch 
 			{}
 			try
 			{
-				dataret.tblCustomerGUIDs = xmlNodeRow["tblCustomerGUIDs"].InnerText.ToString();
+				dataret.tblCustomerGUIDs = xmlNodeRow["tblCustomerGUIDs"].InnerText;
 			}
 			catch
 			{}
 			try
 			{
-				dataret.tblProductGUIDs = xmlNodeRow["tblProductGUIDs"].InnerText.ToString();
+				dataret.tblProductGUIDs = xmlNodeRow["tblProductGUIDs"].InnerText;
 			}
 			catch
 			{}

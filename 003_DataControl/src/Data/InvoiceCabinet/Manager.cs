@@ -104,61 +104,61 @@ namespace DataControl.Data.InvoiceCabinet
 			{
 				// DateTime.Parse uses the current culture, so the date text must match the
 				// device's format.
-				dataret.CreateDateTime = DateTime.Parse(xmlNodeRow["CreateDateTime"].InnerText.ToString());
+				dataret.CreateDateTime = DateTime.Parse(xmlNodeRow["CreateDateTime"].InnerText);
 			}
 			catch
 			{
 			}
 			try 
 			{
-				dataret.CreateUser = xmlNodeRow["CreateUser"].InnerText.ToString();
+				dataret.CreateUser = xmlNodeRow["CreateUser"].InnerText;
 			}
 			catch 
 			{}
 
 			try 
 			{
-				dataret.CreateMachine = xmlNodeRow["CreateMachine"].InnerText.ToString();
+				dataret.CreateMachine = xmlNodeRow["CreateMachine"].InnerText;
 			}
 			catch 
 			{}
 
 			try 
 			{
-				dataret.ChangeDateTime = DateTime.Parse(xmlNodeRow["ChangeDateTime"].InnerText.ToString());
+				dataret.ChangeDateTime = DateTime.Parse(xmlNodeRow["ChangeDateTime"].InnerText);
 			}
 			catch 
 			{}
 
 			try 
 			{
-				dataret.ChangeUser =xmlNodeRow["ChangeUser"].InnerText.ToString();
+				dataret.ChangeUser =xmlNodeRow["ChangeUser"].InnerText;
 			}
 			catch 
 			{}
 
 			try 
 			{
-				dataret.ChangeMachine =xmlNodeRow["ChangeMachine"].InnerText.ToString();
+				dataret.ChangeMachine =xmlNodeRow["ChangeMachine"].InnerText;
 			}
 			catch 
 			{}
 			
 			try 
 			{
-				dataret.Inactive =int.Parse(xmlNodeRow["Inactive"].InnerText.ToString());
+				dataret.Inactive =int.Parse(xmlNodeRow["Inactive"].InnerText);
 			}
 			catch 
 			{}
 			try
 			{
-				dataret.tblInvoiceGUIDs = xmlNodeRow["tblInvoiceGUIDs"].InnerText.ToString();
+				dataret.tblInvoiceGUIDs = xmlNodeRow["tblInvoiceGUIDs"].InnerText;
 			}
 			catch
 			{}
 			try
 			{
-				dataret.tblCustomerShipToCabinetGUIDs = xmlNodeRow["tblCustomerShipToCabinetGUIDs"].InnerText.ToString();
+				dataret.tblCustomerShipToCabinetGUIDs = xmlNodeRow["tblCustomerShipToCabinetGUIDs"].InnerText;
 			}
 			catch
 			{}
@@ -166,7 +166,7 @@ namespace DataControl.Data.InvoiceCabinet
 			{
 				// The discount is read with a period as the decimal separator, e.g. "12.5", whatever
 				// the device culture.
-				dataret.PercentDisc = decimal.Parse(xmlNodeRow["PercentDisc"].InnerText.ToString(), CultureInfo.InvariantCulture);
+				dataret.PercentDisc = decimal.Parse(xmlNodeRow["PercentDisc"].InnerText, CultureInfo.InvariantCulture);
 			}
 			catch 
 			{}

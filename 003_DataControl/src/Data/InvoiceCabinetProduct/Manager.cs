@@ -102,74 +102,74 @@ namespace DataControl.Data.InvoiceCabinetProduct
 			
 			try
 			{
-				dataret.CreateDateTime = DateTime.Parse(xmlNodeRow["CreateDateTime"].InnerText.ToString());
+				dataret.CreateDateTime = DateTime.Parse(xmlNodeRow["CreateDateTime"].InnerText);
 			}
 			catch
 			{
 			}
 			try 
 			{
-				dataret.CreateUser = xmlNodeRow["CreateUser"].InnerText.ToString();
+				dataret.CreateUser = xmlNodeRow["CreateUser"].InnerText;
 			}
 			catch 
 			{}
 
 			try 
 			{
-				dataret.CreateMachine = xmlNodeRow["CreateMachine"].InnerText.ToString();
+				dataret.CreateMachine = xmlNodeRow["CreateMachine"].InnerText;
 			}
 			catch 
 			{}
 
 			try 
 			{
-				dataret.ChangeDateTime = DateTime.Parse(xmlNodeRow["ChangeDateTime"].InnerText.ToString());
+				dataret.ChangeDateTime = DateTime.Parse(xmlNodeRow["ChangeDateTime"].InnerText);
 			}
 			catch 
 			{}
 
 			try 
 			{
-				dataret.ChangeUser =xmlNodeRow["ChangeUser"].InnerText.ToString();
+				dataret.ChangeUser =xmlNodeRow["ChangeUser"].InnerText;
 			}
 			catch 
 			{}
 
 			try 
 			{
-				dataret.ChangeMachine =xmlNodeRow["ChangeMachine"].InnerText.ToString();
+				dataret.ChangeMachine =xmlNodeRow["ChangeMachine"].InnerText;
 			}
 			catch 
 			{}
 			
 			try 
 			{
-				dataret.Inactive =int.Parse(xmlNodeRow["Inactive"].InnerText.ToString());
+				dataret.Inactive =int.Parse(xmlNodeRow["Inactive"].InnerText);
 			}
 			catch 
 			{}
 			try
 			{
-				dataret.tblInvoiceCabinetGUIDs = xmlNodeRow["tblInvoiceCabinetGUIDs"].InnerText.ToString();
+				dataret.tblInvoiceCabinetGUIDs = xmlNodeRow["tblInvoiceCabinetGUIDs"].InnerText;
 			}
 			catch
 			{}
 			try
 			{
-				dataret.tblProductGUIDs = xmlNodeRow["tblProductGUIDs"].InnerText.ToString();
+				dataret.tblProductGUIDs = xmlNodeRow["tblProductGUIDs"].InnerText;
 			}
 			catch
 			{}
 			try 
 			{
 				// Quantity and Price are read with a period as the decimal separator.
-				dataret.Quantity =decimal.Parse(xmlNodeRow["Quantity"].InnerText.ToString(), CultureInfo.InvariantCulture);
+				dataret.Quantity =decimal.Parse(xmlNodeRow["Quantity"].InnerText, CultureInfo.InvariantCulture);
 			}
 			catch 
 			{}
 			try 
 			{
-				dataret.Price =decimal.Parse(xmlNodeRow["Price"].InnerText.ToString(), CultureInfo.InvariantCulture);
+				dataret.Price =decimal.Parse(xmlNodeRow["Price"].InnerText, CultureInfo.InvariantCulture);
 			}
 			catch 
 			{}
@@ -177,7 +177,7 @@ namespace DataControl.Data.InvoiceCabinetProduct
 			{
 				// Maps the integer back to a PricingType. A value outside the enum, such as 9,
 				// matches no branch and leaves ManualPrice as it was.
-				int intValue = int.Parse(xmlNodeRow["ManualPrice"].InnerText.ToString());
+				int intValue = int.Parse(xmlNodeRow["ManualPrice"].InnerText);
 				if (intValue == Data.PricingType.Defaults.GetHashCode())
 					dataret.ManualPrice = Data.PricingType.Defaults;
 				else if (intValue == Data.PricingType.ManualChange.GetHashCode())
@@ -204,25 +204,25 @@ namespace DataControl.Data.InvoiceCabinetProduct
 
 			try
 			{
-				dataret.Taxable = xmlNodeRow["Taxable"].InnerText.ToString();
+				dataret.Taxable = xmlNodeRow["Taxable"].InnerText;
 			}
 			catch
 			{}
 			try
 			{
-				dataret.Notes = xmlNodeRow["Notes"].InnerText.ToString();
+				dataret.Notes = xmlNodeRow["Notes"].InnerText;
 			}
 			catch
 			{}
 			try
 			{
-				dataret.CheckSpecifications = xmlNodeRow["CheckSpecifications"].InnerText.ToString();
+				dataret.CheckSpecifications = xmlNodeRow["CheckSpecifications"].InnerText;
 			}
 			catch
 			{}
 			try 
 			{
-				dataret.WizardCalculated =int.Parse(xmlNodeRow["WizardCalculated"].InnerText.ToString());
+				dataret.WizardCalculated =int.Parse(xmlNodeRow["WizardCalculated"].InnerText);
 			}
 			catch 
 			{}

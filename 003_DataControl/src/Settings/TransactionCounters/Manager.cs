@@ -60,67 +60,67 @@ namespace DataControl.Settings.TransactionCounters
 			
 			try
 			{
-				dataret.CreateDateTime = DateTime.Parse(xmlNodeRow["CreateDateTime"].InnerText.ToString());
+				dataret.CreateDateTime = DateTime.Parse(xmlNodeRow["CreateDateTime"].InnerText);
 			}
 			catch
 			{
 			}
 			try 
 			{
-				dataret.CreateUser = xmlNodeRow["CreateUser"].InnerText.ToString();
+				dataret.CreateUser = xmlNodeRow["CreateUser"].InnerText;
 			}
 			catch 
 			{}
 
 			try 
 			{
-				dataret.CreateMachine = xmlNodeRow["CreateMachine"].InnerText.ToString();
+				dataret.CreateMachine = xmlNodeRow["CreateMachine"].InnerText;
 			}
 			catch 
 			{}
 
 			try 
 			{
-				dataret.ChangeDateTime = DateTime.Parse(xmlNodeRow["ChangeDateTime"].InnerText.ToString());
+				dataret.ChangeDateTime = DateTime.Parse(xmlNodeRow["ChangeDateTime"].InnerText);
 			}
 			catch 
 			{}
 
 			try 
 			{
-				dataret.ChangeUser =xmlNodeRow["ChangeUser"].InnerText.ToString();
+				dataret.ChangeUser =xmlNodeRow["ChangeUser"].InnerText;
 			}
 			catch 
 			{}
 
 			try 
 			{
-				dataret.ChangeMachine =xmlNodeRow["ChangeMachine"].InnerText.ToString();
+				dataret.ChangeMachine =xmlNodeRow["ChangeMachine"].InnerText;
 			}
 			catch 
 			{}
 			
 			try 
 			{
-				dataret.Inactive =int.Parse(xmlNodeRow["Inactive"].InnerText.ToString());
+				dataret.Inactive =int.Parse(xmlNodeRow["Inactive"].InnerText);
 			}
 			catch 
 			{}
 			try
 			{
-				dataret.TransactionType = xmlNodeRow["TransactionType"].InnerText.ToString();
+				dataret.TransactionType = xmlNodeRow["TransactionType"].InnerText;
 			}
 			catch
 			{}
 			try
 			{
-				dataret.Description = xmlNodeRow["Description"].InnerText.ToString();
+				dataret.Description = xmlNodeRow["Description"].InnerText;
 			}
 			catch
 			{}
 			try 
 			{
-				dataret.NextNumber =int.Parse(xmlNodeRow["NextNumber"].InnerText.ToString());
+				dataret.NextNumber =int.Parse(xmlNodeRow["NextNumber"].InnerText);
 			}
 			catch 
 			{}
